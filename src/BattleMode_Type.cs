@@ -1,0 +1,5 @@
+public enum BattleMode_Type
+{
+    StageMode,
+    SearchMode
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Empty on purpose: src only declares a field of this type (LobbyController.ctrPlayer) and never sets or reads it.
+public class PanelPlayer : MonoBehaviour
+{
+}
