@@ -493,7 +493,7 @@ public class MgrNetwork : Singleton<MgrNetwork>
 		}
 		else if(_item_code == "WATER_MAX")
 		{
-			Singleton<World>.Instance.countBullet += Singleton<World>.Instance.totalCountWater;
+			Singleton<World>.Instance.countWater += Singleton<World>.Instance.totalCountWater;
 		}
 		else if(_item_code == "SURVIVOR_EVENT_SS")
 		{

@@ -113,6 +113,7 @@ public class PlayerInfo
             playerGrade = 4;
         }
 
+        Singleton<World>.Instance.groupInfo.totalCount_UpgradePlayer++;
         Singleton<MgrMission>.Instance.UpdateMissionData(MissionType.UpgradePlayer, Singleton<World>.Instance.groupInfo.totalCount_UpgradePlayer);
     }
 

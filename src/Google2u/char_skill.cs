@@ -126,11 +126,11 @@ namespace Google2u
     /// </summary>
     public sealed class char_skill : IGoogle2uDB
     {
-        public string[] rowNames = { "Skill_01", "Skill_02", "Skill_03", "Skill_04", "Skill_05", "Skill_06", "Skill_07", "Skill_08", "Skill_09", "Skill_10", "Skill_11", "Skill_12", "Skill_13", "Skill_14", "Skill_15", "Skill_16", "Skill_17", "Skill_18", "Skill_19", "Skill_20" };
+        public string[] rowNames = { "Skill_01", "Skill_02", "Skill_03", "Skill_04", "Skill_05", "Skill_06", "Skill_07", "Skill_08", "Skill_09", "Skill_10", "Skill_11", "Skill_12", "Skill_13", "Skill_14", "Skill_15", "Skill_16", "Skill_17", "Skill_18", "Skill_19", "Skill_20", "Skill_21" };
 
         public enum rowIds
         {
-            Skill_01, Skill_02, Skill_03, Skill_04, Skill_05, Skill_06, Skill_07, Skill_08, Skill_09, Skill_10, Skill_11, Skill_12, Skill_13, Skill_14, Skill_15, Skill_16, Skill_17, Skill_18, Skill_19, Skill_20
+            Skill_01, Skill_02, Skill_03, Skill_04, Skill_05, Skill_06, Skill_07, Skill_08, Skill_09, Skill_10, Skill_11, Skill_12, Skill_13, Skill_14, Skill_15, Skill_16, Skill_17, Skill_18, Skill_19, Skill_20, Skill_21
         }
 
         static char_skill() { }
@@ -147,24 +147,25 @@ namespace Google2u
         {
             Rows.Add(new char_skillRow("Skill_01", "0", "2302", "1", "0", "2", "0", "0", "4", "0", "0"));
             Rows.Add(new char_skillRow("Skill_02", "0", "2301", "50", "0", "2", "0", "0", "4", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_03", "4", "2301", "1", "0", "2", "0", "0", "4", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_04", "4", "2303", "50", "0", "2", "0", "0", "4", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_05", "10", "2303", "1", "0", "2", "0", "0", "4", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_06", "10", "9902", "50", "0", "0.1", "0", "0", "0.2", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_07", "11", "9902", "1", "0", "0.1", "0", "0", "0.2", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_08", "11", "9901", "50", "0", "10", "0", "0", "20", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_09", "18", "9901", "1", "0", "10", "0", "0", "20", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_10", "18", "2302", "50", "0", "2", "0", "0", "4", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_11", "19", "2302", "1", "0", "2", "0", "0", "4", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_12", "20", "2301", "1", "0", "2", "0", "0", "4", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_13", "23", "2303", "1", "0", "2", "0", "0", "4", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_14", "25", "9902", "1", "0", "0.1", "0", "0", "0.2", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_15", "27", "9901", "1", "0", "10", "0", "0", "20", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_16", "29", "2302", "1", "0", "2", "0", "0", "4", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_17", "31", "2301", "1", "0", "2", "0", "0", "4", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_18", "34", "2303", "1", "0", "2", "0", "0", "4", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_19", "36", "9902", "1", "0", "0.1", "0", "0", "0.2", "0", "0"));
-            Rows.Add(new char_skillRow("Skill_20", "62", "9901", "1", "0", "10", "0", "0", "20", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_03", "2", "2301", "1", "0", "2", "0", "0", "4", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_04", "2", "2303", "50", "0", "2", "0", "0", "4", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_05", "4", "2303", "1", "0", "2", "0", "0", "4", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_06", "4", "9902", "50", "0", "0.1", "0", "0", "0.2", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_07", "10", "9902", "1", "0", "0.1", "0", "0", "0.2", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_08", "10", "9901", "50", "0", "10", "0", "0", "20", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_09", "11", "9901", "1", "0", "10", "0", "0", "20", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_10", "11", "2302", "50", "0", "2", "0", "0", "4", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_11", "18", "2302", "1", "0", "2", "0", "0", "4", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_12", "19", "2301", "1", "0", "2", "0", "0", "4", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_13", "20", "2303", "1", "0", "2", "0", "0", "4", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_14", "23", "9902", "1", "0", "0.1", "0", "0", "0.2", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_15", "25", "9901", "1", "0", "10", "0", "0", "20", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_16", "27", "2302", "1", "0", "2", "0", "0", "4", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_17", "29", "2301", "1", "0", "2", "0", "0", "4", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_18", "31", "2303", "1", "0", "2", "0", "0", "4", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_19", "34", "9902", "1", "0", "0.1", "0", "0", "0.2", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_20", "36", "9901", "1", "0", "10", "0", "0", "20", "0", "0"));
+            Rows.Add(new char_skillRow("Skill_21", "62", "2302", "1", "0", "2", "0", "0", "4", "0", "0"));
         }
 
         public IGoogle2uRow GetGenRow(string in_RowString)

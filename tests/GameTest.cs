@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test gets a fresh data folder, a clean engine and the game-server stand-in, as the host joins them.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
+        Environment.SetEnvironmentVariable("UNITY_WEB_BASE", Stubs.GameServer.Start());
+        Engine.Reset();
+        Scenes.Register();
+    }
+
+    /// <summary>Starts the game at StartScene and runs frames until the lobby has settled.</summary>
+    protected void StartGame()
+    {
+        Engine.LoadScene("StartScene");
+        Assert.True(Engine.RunUntil(() => Engine.CurrentScene == "Lobby Main", 20f));
+        Engine.Run(2f);
+    }
+
+    protected static string Run(string command)
+    {
+        return Commands.Run(command);
+    }
+
+    protected static bool Logged(string text)
+    {
+        return Debug.History.Exists(l => l.Contains(text));
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+    }
+}
