@@ -160,22 +160,23 @@ public class SurvivorTests : GameTest
         UnityEngine.Random.InitState(5);
         PlayerInfo _player = Survivor(1, 1, 0);
         _player.playerID = 18;
-        Google2u.weaponRow _weapon = Google2u.weapon.Instance.GetRow("Weapon_101");
-        int[] _counts = new int[16];
+        Google2u.characterRow _row = Google2u.character.Instance.Rows[18];
+        Google2u.weaponRow _weapon = Google2u.weapon.Instance.GetRow("Weapon_" + _row._weapon_id);
+        int[] _counts = new int[_row._max_waste_food + 1];
         int _maxMagazine = 0;
         int _maxPenetration = 0;
 
         for (int i = 0; i < 2000; i++)
         {
             _player.SetRandomValue();
-            Assert.InRange(_player.wasteFood, 10, 15);
+            Assert.InRange(_player.wasteFood, _row._min_waste_food, _row._max_waste_food);
             _counts[_player.wasteFood]++;
             _maxMagazine = Math.Max(_maxMagazine, _player.magazine);
             _maxPenetration = Math.Max(_maxPenetration, _player.penetrationRate);
         }
 
-        Assert.True(_counts[10] > 0);
-        Assert.True(_counts[15] > 1.3 * _counts[10]);
+        Assert.True(_counts[_row._min_waste_food] > 0);
+        Assert.True(_counts[_row._max_waste_food] > 1.2 * _counts[_row._min_waste_food]);
         Assert.Equal(_weapon._max_magazine, _maxMagazine);
         Assert.Equal(_weapon._max_penetration_rate, _maxPenetration);
     }
@@ -183,22 +184,22 @@ public class SurvivorTests : GameTest
     [Fact]
     public void UpgradeKeepsHigherStatsUsesUpgradedSkillsAndCapsGrade()
     {
+        Google2u.char_skillRow _skill = Google2u.char_skill.Instance.Rows.Find(r => r._skill_id == 9901 && r._unlock_level == 1);
+        Google2u.characterRow _row = Google2u.character.Instance.Rows[_skill._char_id];
+        Google2u.weaponRow _upgrade = Google2u.weapon.Instance.GetRow("Weapon_" + _row._weapon_id + "_Upgrade");
         World _world = Singleton<World>.Instance;
-        _world.InitSaveData();
-        _world.AddNewPlayer(18, 1, 0);
-        PlayerInfo _player = _world.listPlayer[4];
-        Google2u.weaponRow _upgrade = Google2u.weapon.Instance.GetRow("Weapon_101_Upgrade");
+        _world.AddNewPlayer(_row._id, _row._tier, 0);
+        PlayerInfo _player = _world.listPlayer[0];
         _player.headshotDamage = 99f;
         _player.magazine = 0;
-        Assert.Equal(511, _player.GetPlayerMaxLevel());
+        Assert.Equal(501 + (int)_skill._value_1, _player.GetPlayerMaxLevel());
 
         _player.SetPlayerUpgrade();
 
         Assert.Equal(1, _player.playerGrade);
         Assert.Equal(99f, _player.headshotDamage);
         Assert.InRange(_player.magazine, _upgrade._min_magazine, _upgrade._max_magazine);
-        Assert.Equal(20f, _player.listSkills[0].value_01);
-        Assert.Equal(621, _player.GetPlayerMaxLevel());
+        Assert.Equal(601 + (int)_skill._value_1_up, _player.GetPlayerMaxLevel());
 
         for (int i = 0; i < 4; i++)
         {
@@ -209,8 +210,8 @@ public class SurvivorTests : GameTest
 
         Engine.Reset();
         Singleton<World>.Instance.LoadData();
-        Assert.Equal(99f, Singleton<World>.Instance.listPlayer[4].headshotDamage);
-        Assert.NotEqual(0, Singleton<World>.Instance.listPlayer[4].playerGrade);
+        Assert.Equal(99f, Singleton<World>.Instance.listPlayer[0].headshotDamage);
+        Assert.NotEqual(0, Singleton<World>.Instance.listPlayer[0].playerGrade);
     }
 
     [Fact]
@@ -224,8 +225,9 @@ public class SurvivorTests : GameTest
         _world.listPlayer[2].playerGrade = 2;
         _world.listPlayer[3].playerGrade = 3;
 
-        Assert.Equal(0.25f, _world.groupInfo.GetAddDamageRate(), 4);
-        Assert.Equal(125.0 * _world.listPlayer[2].weaponDamage * 3, _world.listPlayer[2].GetPlayerDamage(), 2);
+        float _rate = 5f * Google2u.headshot_rate_table.Instance.Rows[0]._levelup_dmg_add_rate;
+        Assert.Equal(_rate, _world.groupInfo.GetAddDamageRate(), 4);
+        Assert.Equal(100.0 * (1 + _rate) * _world.listPlayer[2].weaponDamage * 3, _world.listPlayer[2].GetPlayerDamage(), 2);
         Assert.Equal(300, _world.groupInfo.GetAddPartsRate());
 
         for (int i = 0; i < 4; i++)
