@@ -73,6 +73,11 @@ public static class Commands
             return words[0] + ": " + string.Join(", ", Components(go).Select(c => c.GetType().Name));
         }
         string[] args = words.Skip(2).ToArray();
+        if (words[1] == "SetProductItem")
+        {
+            // A product is granted only after the store and receipt verification; no command grants one.
+            return "error: purchases are granted only through the store";
+        }
         foreach (Component c in Components(go))
         {
             MethodInfo method = c.GetType().GetMethods(Members).Where(m => m.Name == words[1] && Fits(m, args.Length))
@@ -207,6 +212,13 @@ public static class Commands
             }
             return type == typeof(GameObject) ? (object)go : Components(go).FirstOrDefault(c => type.IsInstanceOfType(c));
         }
+        // A plain object is read from a live one's member, e.g. `World.currentPlayerInfo`.
+        if (!type.IsPrimitive && text.Contains('.') && Find(text.Split('.')[0]) != null)
+        {
+            string[] path = text.Split('.');
+            object value = Components(Find(path[0])).First(c => Accessor(c.GetType(), path[1]) != null);
+            return path.Skip(1).Aggregate(value, Get);
+        }
         return System.Convert.ChangeType(text, type, Inv);
     }
 
@@ -271,6 +283,10 @@ public static class Commands
         if (agent != null)
         {
             screen.Append(" at ").Append(Format(go.transform.position));
+        }
+        if (go.transform.localScale.x == 0f)
+        {
+            screen.Append(" scale=0");
         }
         for (int i = 0; i < go.transform.childCount; i++)
         {

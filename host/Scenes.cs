@@ -161,6 +161,8 @@ public static class Scenes
 
         panel.objRewardInfoEnd = Obj("RewardInfoEnd", go, false);
         panel.objButtonHome = Obj("buttonHome", go);
+        // Shrunk until the box quota is reached (ShowRewardInfoEnd scales it up).
+        panel.objButtonHome.transform.localScale = Vector3.zero;
         panel.rewardObjects = Obj("RewardObjects", go, false);
         panel.ctrSuffleBox = panel.rewardObjects.AddComponent<CtrSuffleBox>();
         panel.ctrSuffleBox.itemBox = new SuffleItemBox[7];

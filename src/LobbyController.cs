@@ -426,6 +426,7 @@ public class LobbyController : MonoBehaviour
     public void ClickResetData()
     {
         PlayerPrefs.DeleteAll();
+        Singleton<MgrTutorial>.Instance.Step_01();
         Singleton<World>.Instance.InitSaveData();
         Singleton<World>.Instance.LoadScene("StartScene");
     }

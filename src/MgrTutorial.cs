@@ -335,8 +335,8 @@ public class MgrTutorial : Singleton<MgrTutorial> {
         SaveData_Tutorial();
     }
     /// <summary>
-    /// Advances the upgrade sub-tutorial; from sub-step 4 it sets the main index to 5, not the
-    /// upgrade index, and it does not save.
+    /// Advances the upgrade sub-tutorial; from sub-step 4 it marks the upgrade part done, and it
+    /// does not save.
     /// </summary>
     public void ClearStepUpgrade()
     {
@@ -358,7 +358,8 @@ public class MgrTutorial : Singleton<MgrTutorial> {
         }
         else if (indexTutorial_Upgrade == 4)
         {
-            indexTutorial = 5;
+            indexTutorial_Upgrade = 5;
+            stateUpgrade = 1;
         }
     }
     /// <summary>

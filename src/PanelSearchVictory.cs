@@ -140,8 +140,6 @@ public class PanelSearchVictory : MonoBehaviour
 			}
 		}
 
-		isRewardInfoGift = true;
-
 		if(isRewardInfoGift)
 		{
 			// Only the set of reward rows that will be shown is moved off screen, matching the set

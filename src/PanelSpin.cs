@@ -26,4 +26,13 @@ public class PanelSpin : MonoBehaviour
         Singleton<MgrNetwork>.Instance.SendGiftItem(itemCodes[_index], itemCounts[_index], 10, "스핀");
         LobbyController.instance.loadingProcess.EndLoadingProgress();
     }
+
+    /// <summary>
+    /// The free spin, which the lobby pops up on entry until it is used ("SpinFree").
+    /// </summary>
+    public void StartSpinFree()
+    {
+        PlayerPrefs2.SetBool("SpinFree", true);
+        StartSpinFromPurchase();
+    }
 }

@@ -1,4 +1,4 @@
-// Stands in for the PlayNANOO cloud storage box: keeps a key/value set per UUID in nanoo_storage.json in Application.persistentDataPath.
+// Stands in for the PlayNANOO cloud storage box: keeps a key/value set per UUID in nanoo_storage.json in the NANOO_STORAGE_PATH folder (default Application.persistentDataPath).
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -37,7 +37,7 @@ public class NANOOStorageBox : MonoBehaviour
         {
             Dictionary<string, object> all = ReadAll();
             all[_uuid] = new Dictionary<string, object>(_data);
-            Directory.CreateDirectory(Application.persistentDataPath);
+            Directory.CreateDirectory(Path.GetDirectoryName(StoragePath()));
             File.WriteAllText(StoragePath(), Json.Serialize(all));
             reply["status"] = "success";
         }
@@ -63,7 +63,8 @@ public class NANOOStorageBox : MonoBehaviour
 
     static string StoragePath()
     {
-        return Path.Combine(Application.persistentDataPath, "nanoo_storage.json");
+        string folder = System.Environment.GetEnvironmentVariable("NANOO_STORAGE_PATH");
+        return Path.Combine(string.IsNullOrEmpty(folder) ? Application.persistentDataPath : folder, "nanoo_storage.json");
     }
 
     static Dictionary<string, object> ReadAll()

@@ -144,6 +144,14 @@ namespace UnityEngine.Purchasing
             _payNext = true;
         }
 
+        // FOR TESTS ONLY: the store lists that product at that price (it lists none otherwise).
+        public static void SetPriceForTest(Product product, decimal price, string currencyCode, string priceString)
+        {
+            product.metadata.localizedPrice = price;
+            product.metadata.isoCurrencyCode = currencyCode;
+            product.metadata.localizedPriceString = priceString;
+        }
+
         // The receipt verification service's check: true once for a receipt of a purchase this store completed as paid.
         internal static bool RedeemPaidReceipt(string receipt)
         {
@@ -262,14 +270,14 @@ namespace UnityEngine.Purchasing
         public string storeSpecificId { get; private set; }
     }
 
-    // The store reports no prices or texts here: every value is empty (price 0).
+    // The store reports no prices or texts here: every value is empty (price 0) unless a test lists a price.
     public class ProductMetadata
     {
-        public string localizedPriceString { get { return string.Empty; } }
+        public string localizedPriceString { get; internal set; } = string.Empty;
         public string localizedTitle { get { return string.Empty; } }
         public string localizedDescription { get { return string.Empty; } }
-        public string isoCurrencyCode { get { return string.Empty; } }
-        public decimal localizedPrice { get { return 0m; } }
+        public string isoCurrencyCode { get; internal set; } = string.Empty;
+        public decimal localizedPrice { get; internal set; }
     }
 
     public class PurchaseEventArgs
