@@ -426,7 +426,8 @@ public class LobbyController : MonoBehaviour
     public void ClickResetData()
     {
         PlayerPrefs.DeleteAll();
-        Singleton<MgrTutorial>.Instance.Step_01();
+        // The kept tutorial manager would otherwise write its old progress back as the new save.
+        Destroy(Singleton<MgrTutorial>.Instance.gameObject);
         Singleton<World>.Instance.InitSaveData();
         Singleton<World>.Instance.LoadScene("StartScene");
     }

@@ -308,8 +308,8 @@ public class PanelSearchFail : MonoBehaviour
             // offered again. The other odds scale to 200/875, 300/875 and 125/875 each.
             int value = UnityEngine.Random.Range(1, 876);
             if (value >= 1 && value <= 200) { indexGiftItem = 0; }
-            else if (value >= 201 && value <= 499) { indexGiftItem = 1; }
-            else if (value >= 500 && value <= 625) { indexGiftItem = 2; }
+            else if (value >= 201 && value <= 500) { indexGiftItem = 1; }
+            else if (value >= 501 && value <= 625) { indexGiftItem = 2; }
             else if (value >= 626 && value <= 750) { indexGiftItem = 3; }
             else if (value >= 751 && value <= 875) { indexGiftItem = 4; }
         }

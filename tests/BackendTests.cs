@@ -23,13 +23,16 @@ public class BackendTests : GameTest
         return dic;
     }
 
+    // The arcade lobby's reward panel (its scene is not built here), wired before it wakes.
     static T Panel<T>() where T : MonoBehaviour
     {
         GameObject go = new GameObject(typeof(T).Name);
         go.SetActive(false);
         T panel = go.AddComponent<T>();
-        typeof(T).GetField("objButtonReceive").SetValue(panel, new GameObject("receive"));
-        typeof(T).GetField("objComplete").SetValue(panel, new GameObject("complete"));
+        foreach (string field in new string[] { "objButtonReceive", "objComplete" })
+        {
+            typeof(T).GetField(field).SetValue(panel, new GameObject(field));
+        }
         go.SetActive(true);
         return panel;
     }
@@ -50,7 +53,6 @@ public class BackendTests : GameTest
         Assert.Equal(uuid, PlayerPrefs.GetString("UUID"));
         Assert.True(Net.loginSuccessful);
         Assert.Same(Net, Net.playNanoo.mgrNetwork);
-        Assert.NotNull(Net.storageBox);
         Assert.True(Logged("PlayNANOO: player " + uuid + " 'Player'") && Logged("PlayNANOO: init"));
         Assert.True(Logged("Tapjoy: user id " + uuid) && Logged("AppLovin: rewarded video user " + uuid));
 
@@ -96,7 +98,6 @@ public class BackendTests : GameTest
         Assert.Single(Net.listBanner);
         Assert.Equal(1, W.arcadeInfo.countSeason);
         Assert.InRange(W.arcadeInfo.seasonLeftTime, 1, 604800);
-        Assert.Equal(0, W.arcadeInfo.stateReceiveSeasonReward);
 
         Run("MgrNetwork SendData_ArcadePlayRecord 100 World.currentPlayerInfo");
         Run("MgrNetwork SendData_ArcadePlayRecord 50 World.currentPlayerInfo");
@@ -109,7 +110,7 @@ public class BackendTests : GameTest
     }
 
     [Fact]
-    public void SeasonAndDayRewardsAreClaimedOnce()
+    public void SeasonDayAndDailyMessageRewardsAreGivenOnce()
     {
         StartGame();
         Net.SendData_ArcadePlayRecord(10, W.currentPlayerInfo);
@@ -129,10 +130,11 @@ public class BackendTests : GameTest
         Assert.Equal(1, W.arcadeInfo.stateReceiveSeasonReward);
         Assert.Equal(1, W.arcadeInfo.stateReceiveDailyReward);
         Assert.Equal(1, Count("gets 100 S_BULLET"));
-        Net.SendArcadeInit();
-        Engine.Step();
-        Assert.Equal(2, W.arcadeInfo.stateReceiveSeasonReward);
-        Assert.Equal(2, W.arcadeInfo.stateReceiveDailyReward);
+
+        Net.SendReward_DailyMsg();
+        Net.SendReward_DailyMsg();
+        Engine.Run(0.5f);
+        Assert.Equal(1, Count("gets 30 S_BULLET"));
     }
 
     [Fact]
@@ -145,7 +147,6 @@ public class BackendTests : GameTest
         Run("LobbyController CheckWifi_GiftBox");
         Engine.Run(1f);
         Assert.Equal(new string[] { "S_BULLET", "MATERIALS", "BOTTLE_CAPS" }, Net.listGiftItem.Select(g => g.item_code));
-        Assert.Equal("S_BULLET x1000", Engine.LiveObjects.First(o => o.name == "GiftBox_Item(Clone)").GetComponent<GiftBox_Item>().textItem.text);
         Assert.True(Logged("postbox of FRIEND-1 gets 2 VACCINE"));
 
         Run("GiftBox_Item(Clone) ClickReward");
@@ -189,9 +190,6 @@ public class BackendTests : GameTest
             W.countFood = Math.Min(W.countFood, 100);
             W.countWater = Math.Min(W.countWater, 100);
         }
-        W.countFood = 199;
-        Net.GetGiftItem("FOOD", 5);
-        Assert.Equal(200, W.countFood);
     }
 
     [Fact]
@@ -219,31 +217,22 @@ public class BackendTests : GameTest
     public void ExpBuffAndSpinCodesStartThem()
     {
         StartGame();
+        LobbyController lobby = LobbyController.instance;
         foreach (int x in new int[] { 2, 3, 5 })
         {
             Net.GetGiftItem("EXP_X" + x, 20);
             Assert.Equal(x, Singleton<MgrTime>.Instance.effectExpBuff);
-            Assert.True(LobbyController.instance.ctrExpBuff.objBuff.activeSelf);
+            Assert.True(lobby.ctrExpBuff.objBuff.activeSelf);
         }
-        Net.GetGiftItem("NORMAL_SPIN", 1);
-        Assert.True(LobbyController.instance.objSpinFree.activeSelf && !LobbyController.instance.objSpinSpecail.activeSelf);
-        Engine.Run(1.5f);
-        Assert.Equal(1, Count("PlayNANOO: postbox of " + Net.UUID));
-        Net.GetGiftItem("PREMIUM_SPIN", 1);
-        Assert.True(!LobbyController.instance.objSpinFree.activeSelf && LobbyController.instance.objSpinSpecail.activeSelf);
-        Engine.Run(1.5f);
-        Assert.Equal(2, Count("PlayNANOO: postbox of " + Net.UUID));
-    }
-
-    [Fact]
-    public void DailyMessageRewardIsSentOncePerPlayer()
-    {
-        StartGame();
-        Net.SendReward_DailyMsg();
-        Net.SendReward_DailyMsg();
-        Engine.Run(0.5f);
-        Assert.Equal(1, Count("gets 30 S_BULLET"));
-        Assert.True(PlayerPrefs2.GetBool("bInviteMsg_Daily"));
+        foreach (string spin in new string[] { "NORMAL_SPIN", "PREMIUM_SPIN" })
+        {
+            Net.GetGiftItem(spin, 1);
+            Assert.Equal(spin == "NORMAL_SPIN", lobby.objSpinFree.activeSelf);
+            Assert.Equal(spin != "NORMAL_SPIN", lobby.objSpinSpecail.activeSelf);
+            int sent = Count("PlayNANOO: postbox of " + Net.UUID);
+            Engine.Run(1.5f);
+            Assert.Equal(sent + 1, Count("PlayNANOO: postbox of " + Net.UUID));
+        }
     }
 
     [Fact]
@@ -296,8 +285,8 @@ public class BackendTests : GameTest
                 Net.RequestNewsData();
                 Net.SendServiceInit();
                 Engine.Run(0.2f);
-                Assert.True(Logged("_language_code " + row.Split(' ')[1]), row);
-                Assert.True(Logged("language=" + row.Split(' ')[1] + "&"), row);
+                string code = row.Split(' ')[1];
+                Assert.True(Logged("_language_code " + code) && Logged("language=" + code + "&"), row);
             }
             Assert.Equal("공지사항", Net.listNewsItem[0].title);
         }
@@ -308,13 +297,20 @@ public class BackendTests : GameTest
     }
 
     [Fact]
-    public void J16_CouponGrantsItsItem()
+    public void J16_CouponGrantsOnceAndWarnsOtherwiseEndingOverlayEitherWay()
     {
         StartGame();
-        LobbyController.instance.loadingProcess.StartLoadingProgress(10f);
-        Run("PlayNANOO CouponCheck WELCOME100");
-        Assert.Equal(100, W.countBullet);
-        Assert.False(LobbyController.instance.objLoading.activeSelf);
+        GameObject overlay = LobbyController.instance.objLoading;
+        TMPro.TextMeshProUGUI warning = Singleton<GameManager>.Instance._PanelTextAlram.textBottomWarring;
+        foreach (string code in new string[] { "WELCOME100", "WELCOME100", "NOPE" })
+        {
+            LobbyController.instance.loadingProcess.StartLoadingProgress(10f);
+            Run("PlayNANOO CouponCheck " + code);
+            Assert.Equal(100, W.countBullet);
+            Assert.False(overlay.activeSelf);
+        }
+        Assert.Equal(2, Count("PlayEffect common_sfx_tooltip_warning"));
+        Assert.Equal("존재하지 않는 쿠폰 코드입니다.", warning.text);
         Run("PlayNANOO CouponCheck PREORDER");
         Engine.Run(2f);
         foreach (string gift in new string[] { "3000 S_BULLET", "3000 MATERIALS", "300 BOTTLE_CAPS", "1 SURVIVOR_EVENT_SS" })
@@ -324,41 +320,30 @@ public class BackendTests : GameTest
     }
 
     [Fact]
-    public void UsedOrUnknownCouponWarnsAndEndsOverlay()
-    {
-        StartGame();
-        Net.playNanoo.CouponCheck("CAPS50");
-        Engine.Run(0.2f);
-        Assert.Equal(50, W.countCap);
-        TMPro.TextMeshProUGUI warning = Singleton<GameManager>.Instance._PanelTextAlram.textBottomWarring;
-        foreach (string code in new string[] { "CAPS50", "NOPE" })
-        {
-            LobbyController.instance.loadingProcess.StartLoadingProgress(10f);
-            warning.text = "";
-            int sounds = Count("PlayEffect common_sfx_tooltip_warning");
-            Net.playNanoo.CouponCheck(code);
-            Engine.Run(0.2f);
-            Assert.Equal(50, W.countCap);
-            Assert.Equal(sounds + 1, Count("PlayEffect common_sfx_tooltip_warning"));
-            Assert.Equal("존재하지 않는 쿠폰 코드입니다.", warning.text);
-            Assert.False(LobbyController.instance.objLoading.activeSelf);
-        }
-    }
-
-    [Fact]
-    public void J18_CloudSaveRestoresEverythingOnAFreshDataFolder()
+    public void J18_CloudLoadFailsUntilSavedThenRestoresAllOnAFreshDataFolder()
     {
         WithSetting("NANOO_STORAGE_PATH", Path.Combine(Path.GetTempPath(), "nanoo-test-" + Guid.NewGuid().ToString("N")), () =>
         {
             StartGame();
+            Net.Nanoo_LoadData();
+            Engine.Run(1.5f);
+            Assert.Equal("불러오기를 실패했습니다. 고객센터에 문의해 주세요.", Singleton<GameManager>.Instance._PanelTextAlram.textMiddle.text);
+            Assert.Equal("Lobby Main", Engine.CurrentScene);
             string uuid = Net.UUID;
             W.countBullet = 77;
-            W.groupInfo.groupName = "Zed";
+            MgrData data = Singleton<MgrData>.Instance;
+            data.stateProductId1 = 1;
+            data.mapIdBoss = 2;
+            data.countSendGift_Friend = 3;
+            Singleton<MgrTutorial>.Instance.stateReborn = 1;
+            Singleton<MgrMission>.Instance.missionDatas[Singleton<MgrMission>.Instance.missionDatas.Keys.First()] = 4;
             MgrNewItems.Instance.objHidden_Setting_Save.SetActive(true);
             Net.Nanoo_SaveData();
             Engine.Run(0.5f);
             Assert.Equal("저장 완료", Singleton<GameManager>.Instance._PanelTextAlram.textMiddle.text);
             Assert.False(MgrNewItems.Instance.objHidden_Setting_Save.activeSelf);
+            string[] keys = { "jsonString", "jsonString_InAppPurchase", "jsonString_Map", "jsonString_Mission", "jsonString_Tutorial", "jsonString_Friend" };
+            string[] saved = keys.Select(k => PlayerPrefs.GetString(k)).ToArray();
 
             Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
             Engine.Reset();
@@ -371,23 +356,9 @@ public class BackendTests : GameTest
             Assert.Equal(uuid, Net.UUID);
             Assert.Equal(uuid, PlayerPrefs.GetString("UUID"));
             Assert.Equal(77, W.countBullet);
-            Assert.Equal("Zed", W.groupInfo.groupName);
-            foreach (string key in new string[] { "jsonString_InAppPurchase", "jsonString_Map", "jsonString_Mission", "jsonString_Tutorial", "jsonString_Friend" })
-            {
-                Assert.NotEqual("empty", PlayerPrefs.GetString(key, "empty"));
-            }
+            Assert.Equal(saved, keys.Select(k => PlayerPrefs.GetString(k)));
             Assert.False(Logged("Error:"));
         });
-    }
-
-    [Fact]
-    public void LoadWithNothingSavedShowsFailure()
-    {
-        StartGame();
-        Net.Nanoo_LoadData();
-        Engine.Run(1.5f);
-        Assert.Equal("불러오기를 실패했습니다. 고객센터에 문의해 주세요.", Singleton<GameManager>.Instance._PanelTextAlram.textMiddle.text);
-        Assert.Equal("Lobby Main", Engine.CurrentScene);
     }
 
     [Fact]

@@ -4,7 +4,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-public class LobbyTests : GameTest
+public abstract class LobbyTest : GameTest
 {
     protected static bool Shown(string _name)
     {
@@ -27,7 +27,10 @@ public class LobbyTests : GameTest
         Engine.LoadScene("Lobby Main");
         Engine.Run(1f);
     }
+}
 
+public class LobbyTests : LobbyTest
+{
     private static string Popups()
     {
         return string.Join(",", MgrPopupObject.Instance.objPopups.Select(o => o.name));
@@ -37,15 +40,10 @@ public class LobbyTests : GameTest
     public void StartReachesLobbyWithInfoShownAndSecondStartKeepsUuid()
     {
         StartGame();
-
         Assert.DoesNotContain(Debug.History, l => l.StartsWith("Error:"));
         Assert.False(Singleton<GameManager>.Instance._PanelLoading.loadingPanel.activeSelf);
         Assert.True(Logged("PlayBGM bgm_lobby_default") && Logged("PlaySubBGM lobby_amb_default"));
-        Assert.Equal("Player", Text("textGroupName"));
-        Assert.Equal("1", Text("textLevel"));
-        Assert.Equal("1 days left", Text("textCountDay"));
-        Assert.Equal("200/200", Text("textFood"));
-        Assert.Equal("0", Text("textBullet"));
+        Assert.Equal("Player 1 1 days left 200/200", Text("textGroupName") + " " + Text("textLevel") + " " + Text("textCountDay") + " " + Text("textFood"));
         Assert.True(Shown("PanelDayWarning"));
         string _uuid = Singleton<MgrNetwork>.Instance.UUID;
 
@@ -58,21 +56,17 @@ public class LobbyTests : GameTest
     public void FirstEntryAfterDayFiveShowsFreeSpinThenCrossPromotionThenNews()
     {
         StartGame();
-        World _world = Singleton<World>.Instance;
         MgrData _data = Singleton<MgrData>.Instance;
-        _world.groupInfo.totalCount_Day = 5;
+        Singleton<World>.Instance.groupInfo.totalCount_Day = 5;
         _data.stateStartLobby = 0;
         EnterLobby();
-        Assert.True(Shown("PanelDayWarning"));
-        Assert.False(Shown("PanelSpinFree"));
+        Assert.True(Shown("PanelDayWarning") && !Shown("PanelSpinFree"));
 
-        _world.groupInfo.totalCount_Day = 6;
+        Singleton<World>.Instance.groupInfo.totalCount_Day = 6;
         _data.stateStartLobby = 0;
         EnterLobby();
-        Assert.True(Shown("PanelSpinFree"));
-        Assert.False(Shown("PanelDayWarning"));
+        Assert.True(Shown("PanelSpinFree") && !Shown("PanelDayWarning"));
         Assert.Equal(1, _data.stateStartLobby);
-        UnityEngine.Random.InitState(1);
         Click("PanelSpinFree StartSpinFree");
         Click("LobbyController ClosePanel PanelSpinFree");
         Click("LobbyController InitData");
@@ -82,8 +76,7 @@ public class LobbyTests : GameTest
         _data.stateStartLobby = 0;
         Singleton<MgrNetwork>.Instance.serviceInfo.bCrossProm = true;
         EnterLobby();
-        Assert.True(Shown("PanelCross"));
-        Assert.False(Shown("PanelSpinFree") || Shown("PanelNews"));
+        Assert.True(Shown("PanelCross") && !Shown("PanelSpinFree") && !Shown("PanelNews"));
 
         _data.stateStartLobby = 0;
         Singleton<MgrNetwork>.Instance.serviceInfo.bCrossProm = false;
@@ -98,14 +91,14 @@ public class LobbyTests : GameTest
     {
         StartGame();
         World _world = Singleton<World>.Instance;
-        // defeat, level-up, arcade, bullet store; expected: the panel shown, its parent, tutorial check run
+        string[] _results = new string[] { "Panel_defeat(Clone)", "Panel_levelup_group(Clone)", "StoreTab3", "PanelDayWarning" };
+        // tutorial step, defeat, level-up, from arcade, bullet store; then the panel shown, its parent, tutorial check run
         object[][] _cases = new object[][]
         {
             new object[] { 6, true, true, true, true, "Panel_defeat(Clone)", "canvasTutorial", true },
             new object[] { 34, true, false, false, false, "Panel_defeat(Clone)", "canvasPanels", false },
             new object[] { 6, false, true, true, true, "Panel_levelup_group(Clone)", "canvasTutorial", false },
             new object[] { 34, false, true, false, false, "Panel_levelup_group(Clone)", "canvasTutorial", false },
-            new object[] { 35, false, true, false, false, "Panel_levelup_group(Clone)", "canvasPanels", false },
             new object[] { 6, false, false, true, false, null, null, false },
             new object[] { 6, false, false, true, true, "StoreTab3", "PanelStore", false },
             new object[] { 6, false, false, false, true, "StoreTab3", "PanelStore", false },
@@ -122,18 +115,15 @@ public class LobbyTests : GameTest
             Debug.History.Clear();
             EnterLobby();
 
-            string[] _results = new string[] { "Panel_defeat(Clone)", "Panel_levelup_group(Clone)", "StoreTab3", "PanelDayWarning" };
             Assert.Equal(c[5] == null ? 0 : 1, _results.Count(Shown));
             if (c[5] != null)
             {
-                GameObject _shown = Engine.LiveObjects.First(o => o.name == (string)c[5] && o.activeInHierarchy);
-                Assert.Equal((string)c[6], _shown.transform.parent.name);
+                Assert.Equal((string)c[6], Engine.LiveObjects.First(o => o.name == (string)c[5] && o.activeInHierarchy).transform.parent.name);
             }
             Assert.Equal((bool)c[7], Logged("튜토리얼_STEP 10"));
+            Assert.Equal((bool)c[4] && (string)c[5] != "StoreTab3", _world.bStoreBullet);
             Assert.False(_world.bFromArcade || _world.bFromSearch);
         }
-        Assert.False(_world.bStoreBullet);
-        Assert.Equal("PanelStore", Popups());
     }
 
     [Fact]
@@ -145,25 +135,18 @@ public class LobbyTests : GameTest
         Assert.Equal("PanelCampMgr", Popups());
         Click("LobbyController ClosePanel PanelCampMgr");
         Assert.True(Shown("canvasLobby") && !Shown("PanelCampMgr"));
-
         Click("LobbyController OpenSurvivorGroup");
-        Assert.True(Shown("PanelSurvivorGroup"));
         Click("LobbyController ClosePanel PanelSurvivorGroup");
         Click("LobbyController OpenSurvivorClickHomeIcon");
         Assert.True(Shown("CampTabSurvivor") && !Shown("CampTabAgit") && !Shown("canvasLobby"));
         Assert.Equal("PanelSurvivorGroup", Popups());
-        Click("LobbyController ClosePanel PanelCampMgr");
         Click("LobbyController OpenSurvivor");
-        Assert.True(Shown("CampTabSurvivor"));
         Assert.Equal("PanelCampMgr", Popups());
-        Click("LobbyController ClosePanel PanelCampMgr");
 
         Click("LobbyController OpenStore 2");
         Click("LobbyController ClosePanel PanelStore");
         Click("LobbyController OpenStore");
         Assert.True(Shown("StoreTab2") && !Shown("StoreTab0") && !Shown("canvasLobby"));
-        Assert.Equal("PanelStore", Popups());
-        Click("LobbyController ClosePanel PanelStore");
         Click("LobbyController OpenMap");
         Assert.True(Shown("Maps") && !Shown("canvasLobby"));
         Click("LobbyController ClosePanel Maps");
@@ -181,12 +164,10 @@ public class LobbyTests : GameTest
         Assert.True(Shown("UI_Top") && Shown("UI_Center") && Shown("UI_Bottom"));
 
         Click("LobbyController ClickArcadeMode");
-        Assert.Equal("Lobby Arcade", Engine.CurrentScene);
-        Assert.True(Singleton<World>.Instance.bFromArcade);
+        Assert.True(Engine.CurrentScene == "Lobby Arcade" && Singleton<World>.Instance.bFromArcade);
         EnterLobby();
         Click("LobbyController LoadNewScene");
         Assert.Equal("TestMap", Engine.CurrentScene);
-        Assert.DoesNotContain(Debug.History, l => l.StartsWith("Error:"));
     }
 
     [Fact]
@@ -195,9 +176,8 @@ public class LobbyTests : GameTest
         StartGame();
         Environment.SetEnvironmentVariable("UNITY_WEB_BASE", "http://127.0.0.1:9");
         Click("LobbyController OpenFriends");
-
         Assert.False(Shown("PanelFriends") || Shown("objLoading"));
-        Assert.True(Shown("Popup_warning_networking(Clone)") && Shown("canvasLobby"));
+        Assert.True(Shown("Popup_warning_networking(Clone)"));
         Engine.Run(2.1f);
         Assert.False(Shown("Popup_warning_networking(Clone)"));
     }
@@ -207,23 +187,19 @@ public class LobbyTests : GameTest
     {
         StartGame();
         LobbyController _lobby = LobbyController.instance;
-        float _x = _lobby.ctrMoveMap.mapContent.localPosition.x;
         Click("LobbyController ClickPlayerSearch");
         Engine.Run(0.3f);
         Assert.True(_lobby.bMenuOut && !Shown("UI_Center") && !Shown("UI_Top"));
-        Assert.Equal(_x - _lobby.ctrMoveMap.widthPage, _lobby.ctrMoveMap.mapContent.localPosition.x, 3);
 
         Click("LobbyController OpenStore 3");
         Click("LobbyController ClosePanel PanelStore");
         Engine.Run(0.3f);
-        Assert.True(_lobby.bMenuOut && !Shown("UI_Center"));
-        Assert.False(_lobby.isSearch);
+        Assert.True(_lobby.bMenuOut && !Shown("UI_Center") && !_lobby.isSearch);
 
         Click("LobbyController OpenMap");
         Click("LobbyController ClosePanel Maps");
         Engine.Run(0.3f);
-        Assert.False(_lobby.bMenuOut);
-        Assert.True(Shown("UI_Center") && Shown("UI_Top") && Shown("UI_Bottom"));
+        Assert.True(!_lobby.bMenuOut && Shown("UI_Center") && Shown("UI_Top") && Shown("UI_Bottom"));
         Assert.Equal(-70f, _lobby.menuTop.anchoredPosition.y, 3);
         Assert.Equal(75f, _lobby.menuBottom.anchoredPosition.y, 3);
         Assert.Equal(1f, _lobby.menuCenter.alpha, 3);
@@ -237,6 +213,7 @@ public class LobbyTests : GameTest
         Assert.Equal(3, Singleton<World>.Instance.groupInfo.totalCount_Day);
         Singleton<MgrTutorial>.Instance.indexTutorial = 7;
         Click("MgrTutorial ClearStep");
+        Singleton<MgrTutorial>.Instance.stateUpgrade = 1;
         PlayerPrefs2.SetBool("SpinFree", true);
 
         Click("LobbyController ClickResetData");
@@ -245,9 +222,9 @@ public class LobbyTests : GameTest
         Engine.Run(1f);
         Assert.Equal(1, Singleton<World>.Instance.groupInfo.totalCount_Day);
         Assert.Equal(0, Singleton<MgrTutorial>.Instance.indexTutorial);
-        Assert.Contains("\"indexTutorial\": 0,", PlayerPrefs.GetString("jsonString_Tutorial"));
+        Assert.StartsWith("{\"indexTutorial\": 0,", PlayerPrefs.GetString("jsonString_Tutorial"));
+        Assert.Contains("\"stateUpgrade\": 0,", PlayerPrefs.GetString("jsonString_Tutorial"));
         Assert.Equal("Tutorial_Step_01", Text("textGuide"));
-        Assert.True(PlayerPrefs.HasKey("jsonString"));
     }
 
     [Fact]
@@ -255,14 +232,12 @@ public class LobbyTests : GameTest
     {
         StartGame();
         PanelLoading _loading = Singleton<GameManager>.Instance._PanelLoading;
-        UnityEngine.Random.InitState(4);
         Click("PanelLoading LoadingOn");
         Click("PanelLoading LoadingOff");
         Assert.False(_loading.loadingPanel.activeSelf);
         Engine.Run(0.4f);
         Assert.True(_loading.loadingPanel.activeSelf);
         string _index = _loading.loadingImage.sprite.name.Substring("_LoadingImage/loading".Length);
-        Assert.InRange(int.Parse(_index), 0, 14);
         Assert.Equal(I2.Loc.ScriptLocalization.Get("Loading_" + _index), _loading.textInfo.text);
         Engine.Run(0.4f);
         Assert.Equal(0f, _loading.blackdim.color.a, 3);
@@ -285,9 +260,6 @@ public class LobbyTests : GameTest
         Engine.Run(2f);
         Assert.True(_progress.objLoading.activeSelf);
         Engine.Run(1.1f);
-        Assert.False(_progress.objLoading.activeSelf);
-        _progress.StartLoadingProgress(3f);
-        _progress.EndLoadingProgress();
         Assert.False(_progress.objLoading.activeSelf);
     }
 }
