@@ -187,8 +187,6 @@ public class BackendTests : GameTest
                 int delta = f != cell[1] ? 0 : cell.Length > 2 ? int.Parse(cell[2]) : 3;
                 Assert.True(before[f] + delta == (int)typeof(World).GetField(f).GetValue(W), row + ": " + f);
             }
-            W.countFood = Math.Min(W.countFood, 100);
-            W.countWater = Math.Min(W.countWater, 100);
         }
     }
 
