@@ -47,8 +47,8 @@ internal static class AStar {
 					neighbour.parent = currentNode;
 					if(!openList.Contains(neighbour)) {
 						openList.Add(neighbour);
-						openList.UpdateItem(neighbour);
 					}
+					openList.UpdateItem(neighbour);
 				}
 			}
 				
