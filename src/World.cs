@@ -351,7 +351,8 @@ public class WorldSaveData
     public ArcadeInfo arcadeInfo = new ArcadeInfo();
 
     public BattleMode_Type battleType;
-    public int mapID;
+    // A new save starts on the first map of the reward tables.
+    public int mapID = 101;
     public int countEnermyKill;
 
     public int countDay = 1;

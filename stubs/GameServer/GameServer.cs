@@ -1,4 +1,4 @@
-// Stands in for the game's HTTP API server (headshot/v1 service and arcade routes) and the internet reachability probe, on loopback.
+// Stands in for the game's HTTP API server (service and arcade routes) and the internet reachability probe, on loopback.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
