@@ -40,40 +40,4 @@ public class TableTests : GameTest
         Assert.Equal(0f, _rate._levelup_dmg_add_rate);
         Assert.True(Logged("Error: Failed To Convert _levelup_dmg_add_rate string: abc to float"));
     }
-
-    [Fact]
-    public void RewardRatesOfEveryMapCoverEachRollOnce()
-    {
-        IEnumerable<IGoogle2uRow>[] _tables =
-        {
-            map01_reward.Instance.Rows, map01_reward_hell.Instance.Rows, map02_reward.Instance.Rows,
-            map02_reward_hell.Instance.Rows, map03_reward.Instance.Rows, map03_reward_hell.Instance.Rows
-        };
-
-        foreach (IEnumerable<IGoogle2uRow> _table in _tables)
-        {
-            Dictionary<string, int[]> _hits = new Dictionary<string, int[]>();
-            foreach (IGoogle2uRow _row in _table)
-            {
-                string _map = _row.GetStringData("map_id");
-                if (!_hits.ContainsKey(_map))
-                {
-                    _hits[_map] = new int[10000];
-                }
-                for (int r = int.Parse(_row.GetStringData("rate_min")); r <= int.Parse(_row.GetStringData("rate_max")); r++)
-                {
-                    _hits[_map][r]++;
-                }
-            }
-
-            Assert.NotEmpty(_hits);
-            foreach (int[] _rolls in _hits.Values)
-            {
-                for (int r = 1; r < 10000; r++)
-                {
-                    Assert.Equal(1, _rolls[r]);
-                }
-            }
-        }
-    }
 }

@@ -2,102 +2,14 @@ namespace Google2u
 {
     using System;
     using System.Collections.Generic;
-    using System.Globalization;
     using UnityEngine;
 
     [Serializable]
-    public class map03_rewardRow : IGoogle2uRow
+    public class map03_rewardRow : map01_rewardRow
     {
-        public int _map_id;
-        public int _img_index;
-        public int _item_id;
-        public string _item_name;
-        public int _count_min;
-        public int _count_max;
-        public int _rate_min;
-        public int _rate_max;
-
-        public int Length { get { return 8; } }
-        public string this[int i] { get { return GetStringDataByIndex(i); } }
-        public string GetStringDataByIndex(int index)
-        {
-            string output = string.Empty;
-            switch (index)
-            {
-                case 0: output = _map_id.ToString(); break;
-                case 1: output = _img_index.ToString(); break;
-                case 2: output = _item_id.ToString(); break;
-                case 3: output = _item_name.ToString(); break;
-                case 4: output = _count_min.ToString(); break;
-                case 5: output = _count_max.ToString(); break;
-                case 6: output = _rate_min.ToString(); break;
-                case 7: output = _rate_max.ToString(); break;
-            }
-            return output;
-        }
-
-        public string GetStringData(string colID)
-        {
-            string output = string.Empty;
-            switch (colID)
-            {
-                case "map_id": output = _map_id.ToString(); break;
-                case "img_index": output = _img_index.ToString(); break;
-                case "item_id": output = _item_id.ToString(); break;
-                case "item_name": output = _item_name.ToString(); break;
-                case "count_min": output = _count_min.ToString(); break;
-                case "count_max": output = _count_max.ToString(); break;
-                case "rate_min": output = _rate_min.ToString(); break;
-                case "rate_max": output = _rate_max.ToString(); break;
-            }
-            return output;
-        }
-
         public map03_rewardRow(string __G2U_ID, string __map_id, string __img_index, string __item_id, string __item_name, string __count_min, string __count_max, string __rate_min, string __rate_max)
+            : base(__G2U_ID, __map_id, __img_index, __item_id, __item_name, __count_min, __count_max, __rate_min, __rate_max)
         {
-            if (!int.TryParse(__map_id, NumberStyles.Any, CultureInfo.InvariantCulture, out _map_id))
-            {
-                Debug.LogError("Failed To Convert _map_id string: " + __map_id + " to int");
-            }
-            if (!int.TryParse(__img_index, NumberStyles.Any, CultureInfo.InvariantCulture, out _img_index))
-            {
-                Debug.LogError("Failed To Convert _img_index string: " + __img_index + " to int");
-            }
-            if (!int.TryParse(__item_id, NumberStyles.Any, CultureInfo.InvariantCulture, out _item_id))
-            {
-                Debug.LogError("Failed To Convert _item_id string: " + __item_id + " to int");
-            }
-            _item_name = __item_name.Trim();
-            if (!int.TryParse(__count_min, NumberStyles.Any, CultureInfo.InvariantCulture, out _count_min))
-            {
-                Debug.LogError("Failed To Convert _count_min string: " + __count_min + " to int");
-            }
-            if (!int.TryParse(__count_max, NumberStyles.Any, CultureInfo.InvariantCulture, out _count_max))
-            {
-                Debug.LogError("Failed To Convert _count_max string: " + __count_max + " to int");
-            }
-            if (!int.TryParse(__rate_min, NumberStyles.Any, CultureInfo.InvariantCulture, out _rate_min))
-            {
-                Debug.LogError("Failed To Convert _rate_min string: " + __rate_min + " to int");
-            }
-            if (!int.TryParse(__rate_max, NumberStyles.Any, CultureInfo.InvariantCulture, out _rate_max))
-            {
-                Debug.LogError("Failed To Convert _rate_max string: " + __rate_max + " to int");
-            }
-        }
-
-        public override string ToString()
-        {
-            string output = string.Empty;
-            output += "{map_id : " + _map_id.ToString() + "} ";
-            output += "{img_index : " + _img_index.ToString() + "} ";
-            output += "{item_id : " + _item_id.ToString() + "} ";
-            output += "{item_name : " + _item_name.ToString() + "} ";
-            output += "{count_min : " + _count_min.ToString() + "} ";
-            output += "{count_max : " + _count_max.ToString() + "} ";
-            output += "{rate_min : " + _rate_min.ToString() + "} ";
-            output += "{rate_max : " + _rate_max.ToString() + "} ";
-            return output;
         }
     }
 
