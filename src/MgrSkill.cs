@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// The squad's unlocked skills keyed by skill id as text ("9901", "2302", ...).

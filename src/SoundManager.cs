@@ -1,27 +1,23 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the playing background music and ambience and whether each is paused; clips are not
-/// played here, each request is logged.
+/// Keeps the playing background music and ambience; clips are not played here, each request is
+/// logged.
 /// </summary>
 public class SoundManager : Singleton<SoundManager>
 {
     public string nameBGM = string.Empty;
     public string nameSubBGM = string.Empty;
-    public bool bPauseBGM;
-    public bool bPauseSubBGM;
 
     public void PlayBGM(string _name)
     {
         nameBGM = _name;
-        bPauseBGM = false;
         Debug.Log("PlayBGM " + _name);
     }
 
     public void PlaySubBGM(string _name)
     {
         nameSubBGM = _name;
-        bPauseSubBGM = false;
         Debug.Log("PlaySubBGM " + _name);
     }
 
@@ -32,25 +28,21 @@ public class SoundManager : Singleton<SoundManager>
 
     public void PauseBGM()
     {
-        bPauseBGM = true;
         Debug.Log("PauseBGM " + nameBGM);
     }
 
     public void PauseSubBGM()
     {
-        bPauseSubBGM = true;
         Debug.Log("PauseSubBGM " + nameSubBGM);
     }
 
     public void ResumeBGM()
     {
-        bPauseBGM = false;
         Debug.Log("ResumeBGM " + nameBGM);
     }
 
     public void ResumeSubBGM()
     {
-        bPauseSubBGM = false;
         Debug.Log("ResumeSubBGM " + nameSubBGM);
     }
 }

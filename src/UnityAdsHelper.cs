@@ -30,7 +30,7 @@ public class UnityAdsHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// A skipped or failed ad grants nothing.
+    /// A failed ad grants nothing.
     /// </summary>
     private void HandleShowResult(ShowResult _result)
     {

@@ -18,9 +18,7 @@ namespace DG.Tweening
 
     public enum LoopType
     {
-        Yoyo,
-        Restart,
-        Incremental
+        Yoyo
     }
 
     public abstract class Tween
@@ -35,7 +33,6 @@ namespace DG.Tweening
         internal Ease _ease;
         internal bool _relative;
         internal int _loops = 1;
-        internal LoopType _loopType;
         internal TweenCallback _onComplete;
         internal bool _done;
         float _from;
@@ -97,7 +94,7 @@ namespace DG.Tweening
             _running.Clear();
         }
 
-        internal static int Kill(UnityEngine.Object target, bool complete)
+        internal static int Kill(UnityEngine.Object target)
         {
             int count = 0;
             foreach (Tween t in _running.ToArray())
@@ -107,13 +104,7 @@ namespace DG.Tweening
                     _running.Remove(t);
                     count++;
                     t._done = true;
-                    t._killed = !complete;
-                    if (complete)
-                    {
-                        t.Start();
-                        t._set(t._to);
-                        t.Completed();
-                    }
+                    t._killed = true;
                 }
             }
             return count;
@@ -142,18 +133,11 @@ namespace DG.Tweening
             _loopsDone++;
             if (_loops < 0 || _loopsDone < _loops)
             {
+                // Yoyo, the only loop type: each loop runs back the other way.
                 _elapsed -= _duration;
-                float span = _to - _from;
-                if (_loopType == LoopType.Yoyo)
-                {
-                    _to = _from;
-                    _from = _from + span;
-                }
-                else if (_loopType == LoopType.Incremental)
-                {
-                    _from = _to;
-                    _to = _to + span;
-                }
+                float from = _from;
+                _from = _to;
+                _to = from;
                 return;
             }
             _done = true;
@@ -213,7 +197,6 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         {
             t._loops = loops;
-            t._loopType = loopType;
             return t;
         }
 
@@ -227,12 +210,12 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
             return FloatTweener.Make(target, delegate { return target.localPosition.x; }, delegate (float v)
             {
                 Vector3 p = target.localPosition;
-                p.x = snapping ? (float)Math.Round(v) : v;
+                p.x = v;
                 target.localPosition = p;
             }, endValue, duration);
         }
@@ -244,9 +227,9 @@ namespace DG.Tweening
                 delegate (float v) { target.localScale = new Vector3(v, v, v); }, endValue, duration);
         }
 
-        public static int DOKill(this Component target, bool complete = false)
+        public static int DOKill(this Component target)
         {
-            return Tween.Kill(target, complete);
+            return Tween.Kill(target);
         }
     }
 
@@ -263,11 +246,11 @@ namespace DG.Tweening
                 delegate (float v) { target.color = new Color(target.color.r, target.color.g, target.color.b, v); }, endValue, duration);
         }
 
-        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration)
         {
             return FloatTweener.Make(target, delegate { return target.anchoredPosition.y; }, delegate (float v)
             {
-                target.anchoredPosition = new Vector2(target.anchoredPosition.x, snapping ? (float)Math.Round(v) : v);
+                target.anchoredPosition = new Vector2(target.anchoredPosition.x, v);
             }, endValue, duration);
         }
     }

@@ -98,11 +98,6 @@ namespace SimpleJSON
             }
         }
 
-        public override int Count
-        {
-            get { return _items.Count; }
-        }
-
         public void Add(string aKey, JSONNode aItem)
         {
             _items[aKey] = aItem;

@@ -6,7 +6,7 @@ namespace GooglePlayGames.BasicApi
     public struct PlayGamesClientConfiguration
     {
         // No account is chosen in configuration here.
-        public string AccountName { get; private set; }
+        public string AccountName { get; }
 
         public class Builder
         {

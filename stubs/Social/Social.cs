@@ -31,7 +31,7 @@ namespace UnityEngine
         {
             public string userName { get; private set; }
             public string id { get; private set; }
-            public bool underage { get; private set; }
+            public bool underage { get; }
 
             public LocalUser()
             {

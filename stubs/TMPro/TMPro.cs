@@ -1,4 +1,4 @@
-// Stand-in for TextMeshPro's text components: they hold their text and colour for the host to print.
+// Stand-in for TextMeshPro's text components: they hold their text and alpha for the host to print.
 using UnityEngine;
 
 namespace TMPro
@@ -7,13 +7,7 @@ namespace TMPro
     {
         public string text { get; set; } = "";
 
-        public Color color { get; set; } = Color.white;
-
-        public float alpha
-        {
-            get { return color.a; }
-            set { color = new Color(color.r, color.g, color.b, value); }
-        }
+        public float alpha { get; set; } = 1f;
     }
 
     public class TextMeshProUGUI : TMP_Text

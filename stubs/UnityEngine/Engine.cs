@@ -49,7 +49,7 @@ namespace UnityEngine
             {
                 _pendingStarts.Remove(mb);
                 mb._startQueued = false;
-                if (!mb._destroyed && !mb._started && mb._enabled && mb.gameObject.activeInHierarchy)
+                if (!mb._destroyed && !mb._started && mb.gameObject.activeInHierarchy)
                 {
                     mb._started = true;
                     mb.Call("Start");
@@ -60,7 +60,7 @@ namespace UnityEngine
                 foreach (Component c in go._components.ToArray())
                 {
                     MonoBehaviour mb = c as MonoBehaviour;
-                    if (mb != null && mb._started && mb._enabled && !mb._destroyed && go.activeInHierarchy)
+                    if (mb != null && mb._started && !mb._destroyed && go.activeInHierarchy)
                     {
                         mb.Call("Update");
                     }
@@ -314,11 +314,6 @@ namespace UnityEngine
             get { return (float)_unscaledTime; }
         }
 
-        public static float realtimeSinceStartup
-        {
-            get { return (float)_unscaledTime; }
-        }
-
         internal static void Advance()
         {
             frameCount++;
@@ -376,11 +371,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Write(Text(message));
-        }
-
-        public static void LogWarning(object message)
-        {
-            Write("Warning: " + Text(message));
         }
 
         public static void LogError(object message)

@@ -42,7 +42,7 @@ namespace UnityEngine
                 _awoken = true;
                 Call("Awake");
             }
-            if (_enabled && !_destroyed && gameObject.activeInHierarchy)
+            if (!_destroyed && gameObject.activeInHierarchy)
             {
                 Call("OnEnable");
                 Engine.QueueStart(this);
@@ -51,7 +51,7 @@ namespace UnityEngine
 
         internal void Deactivate()
         {
-            if (_awoken && _enabled)
+            if (_awoken)
             {
                 Call("OnDisable");
             }
@@ -90,11 +90,6 @@ namespace UnityEngine
             }
             _methods[key] = m;
             return m;
-        }
-
-        internal bool Has(string methodName)
-        {
-            return Find(GetType(), methodName) != null;
         }
     }
 

@@ -50,8 +50,6 @@ namespace UnityEngine.Networking
 
         public string error { get; private set; }
 
-        public long responseCode { get; private set; }
-
         public DownloadHandler downloadHandler { get; private set; }
 
         public static UnityWebRequest Get(string uri)
@@ -77,7 +75,6 @@ namespace UnityEngine.Networking
                 using (HttpResponseMessage response = _client.Send(request))
                 using (StreamReader reader = new StreamReader(response.Content.ReadAsStream(), Encoding.UTF8))
                 {
-                    responseCode = (long)response.StatusCode;
                     downloadHandler._text = reader.ReadToEnd();
                 }
             }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's object model: Object, Component, Behaviour, GameObject, RequireComponent.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -52,11 +51,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
-
         public static Object Instantiate(Object original)
         {
             return Instantiate(original, null);
@@ -67,96 +61,17 @@ namespace UnityEngine
             return Instantiate(original, (Vector3?)position);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Instantiate((Object)original, null);
-        }
-
+        // Every prefab is a Resources template, so a copy is made by its builder.
         static Object Instantiate(Object original, Vector3? position)
         {
-            GameObject go = original as GameObject;
-            if (go != null && go._build != null)
-            {
-                GameObject made = go._build();
-                made.name = made.name + "(Clone)";
-                if (position.HasValue)
-                {
-                    made.transform.position = position.Value;
-                }
-                made.SetActive(true);
-                return made;
-            }
-            Component comp = original as Component;
-            if (go == null && comp == null)
-            {
-                throw new ArgumentException("Instantiate: the object to copy is null or not a GameObject/Component");
-            }
-            Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject source = go != null ? go : comp.gameObject;
-            GameObject copy = CopyTree(source, null, map);
-            copy.name = source.name + "(Clone)";
+            GameObject made = ((GameObject)original)._build();
+            made.name = made.name + "(Clone)";
             if (position.HasValue)
             {
-                copy.transform.position = position.Value;
+                made.transform.position = position.Value;
             }
-            foreach (KeyValuePair<object, object> pair in map)
-            {
-                CopyFields(pair.Key, pair.Value, map);
-            }
-            copy.SetActive(source._activeSelf);
-            return go != null ? (Object)copy : (Object)map[comp];
-        }
-
-        // Copies a live hierarchy inactive; field values are copied afterwards, references into the copied tree remapped.
-        static GameObject CopyTree(GameObject source, Transform parent, Dictionary<object, object> map)
-        {
-            GameObject copy = new GameObject(source.name);
-            copy._activeSelf = false;
-            copy.tag = source.tag;
-            if (source.transform is RectTransform)
-            {
-                copy.AddComponent<RectTransform>();
-            }
-            copy.transform.SetParent(parent, false);
-            copy.transform.localPosition = source.transform.localPosition;
-            copy.transform.localScale = source.transform.localScale;
-            map[source] = copy;
-            map[source.transform] = copy.transform;
-            foreach (Component c in source._components)
-            {
-                if (!(c is Transform))
-                {
-                    map[c] = copy.AddComponent(c.GetType(), false);
-                }
-            }
-            for (int i = 0; i < source.transform.childCount; i++)
-            {
-                GameObject child = CopyTree(source.transform.GetChild(i).gameObject, copy.transform, map);
-                child._activeSelf = source.transform.GetChild(i).gameObject._activeSelf;
-            }
-            return copy;
-        }
-
-        static void CopyFields(object from, object to, Dictionary<object, object> map)
-        {
-            if (from is GameObject || from is Transform)
-            {
-                return;
-            }
-            ((Behaviour)to)._enabled = ((Behaviour)from)._enabled;
-            for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour); t = t.BaseType)
-            {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    object value = f.GetValue(from);
-                    object mapped;
-                    if (value != null && map.TryGetValue(value, out mapped))
-                    {
-                        value = mapped;
-                    }
-                    f.SetValue(to, value);
-                }
-            }
+            made.SetActive(true);
+            return made;
         }
 
         public static void Destroy(Object obj)
@@ -221,7 +136,6 @@ namespace UnityEngine
         public override string name
         {
             get { return _gameObject.name; }
-            set { _gameObject.name = value; }
         }
 
         public T GetComponent<T>()
@@ -232,33 +146,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool _enabled = true;
-
-        public bool enabled
-        {
-            get { return _enabled; }
-            set
-            {
-                if (_enabled == value)
-                {
-                    return;
-                }
-                _enabled = value;
-                MonoBehaviour mb = this as MonoBehaviour;
-                if (mb != null && mb._awoken && gameObject.activeInHierarchy)
-                {
-                    if (value)
-                    {
-                        mb.Call("OnEnable");
-                        Engine.QueueStart(mb);
-                    }
-                    else
-                    {
-                        mb.Call("OnDisable");
-                    }
-                }
-            }
-        }
     }
 
     public sealed class GameObject : Object
@@ -364,28 +251,14 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            if (!activeInHierarchy)
-            {
-                return default(T);
-            }
-            T found = GetComponent<T>();
-            for (int i = 0; found == null && i < _transform.childCount; i++)
-            {
-                found = _transform.GetChild(i).gameObject.GetComponentInChildren<T>();
-            }
-            return found;
-        }
-
         public T AddComponent<T>() where T : Component
         {
-            return (T)AddComponent(typeof(T), true);
+            return (T)AddComponent(typeof(T));
         }
 
-        internal Component AddComponent(Type type, bool require)
+        Component AddComponent(Type type)
         {
-            foreach (RequireComponent req in require ? type.GetCustomAttributes(typeof(RequireComponent), true) : new object[0])
+            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 bool present = false;
                 foreach (Component c in _components)
@@ -394,7 +267,7 @@ namespace UnityEngine
                 }
                 if (!present)
                 {
-                    AddComponent(req._type, true);
+                    AddComponent(req._type);
                 }
             }
             Component comp = (Component)Activator.CreateInstance(type, true);

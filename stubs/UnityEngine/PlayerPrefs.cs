@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        // Each value is stored with its type: "s:" string, "i:" int, "f:" float.
+        // Each value is stored with its type: "s:" string, "i:" int.
         static Dictionary<string, string> _values;
 
         internal static string Folder
@@ -72,7 +72,7 @@ namespace UnityEngine
             Set(key, "s:" + value);
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
+        public static int GetInt(string key, int defaultValue)
         {
             string v = Get(key, "i:");
             return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
@@ -83,28 +83,9 @@ namespace UnityEngine
             Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture));
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v = Get(key, "f:");
-            return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture));
-        }
-
         public static bool HasKey(string key)
         {
             return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key))
-            {
-                Save();
-            }
         }
 
         public static void DeleteAll()

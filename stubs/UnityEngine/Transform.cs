@@ -22,7 +22,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return _parent; }
-            set { SetParent(value, true); }
         }
 
         public int childCount
@@ -112,7 +111,7 @@ namespace UnityEngine
                 foreach (GameObject go in Engine.LiveObjects)
                 {
                     Camera cam = go.GetComponent<Camera>();
-                    if (cam != null && cam.enabled && go.tag == "MainCamera" && go.activeInHierarchy)
+                    if (cam != null && go.tag == "MainCamera" && go.activeInHierarchy)
                     {
                         return cam;
                     }
