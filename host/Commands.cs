@@ -15,7 +15,6 @@ public static class Commands
 {
     const BindingFlags Members = BindingFlags.Public | BindingFlags.Instance;
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
-    static readonly MethodInfo GetComponentOf = typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes);
     static Type[] _componentTypes;
 
     // `<object> <method> [args]`, `<object> <field>[.field] [value]`, `wait <s>`, `scene <name>`, `mouse <x> <y> down|up`, `screen`.
@@ -164,18 +163,10 @@ public static class Commands
         return ((Component)instance.GetValue(null)).gameObject;
     }
 
-    // The engine stand-in lists no components, so each component type of the game and the stand-ins is asked for in turn
-    // (the game's own first, the Transform last).
+    // The object's components in the order of ComponentTypes: the game's own first, the Transform last.
     static IEnumerable<Component> Components(GameObject go)
     {
-        foreach (Type type in ComponentTypes())
-        {
-            Component c = (Component)GetComponentOf.MakeGenericMethod(type).Invoke(go, null);
-            if (c != null && c.GetType() == type)
-            {
-                yield return c;
-            }
-        }
+        return go.GetComponents<Component>().OrderBy(c => Array.IndexOf(ComponentTypes(), c.GetType()));
     }
 
     static Type[] ComponentTypes()

@@ -103,10 +103,6 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (go is T)
-                {
-                    return (T)(Object)go;
-                }
                 foreach (Component c in go._components)
                 {
                     if (c is T && !c._destroyed)
@@ -249,6 +245,19 @@ namespace UnityEngine
                 }
             }
             return default(T);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in _components)
+            {
+                if (c is T && !c._destroyed)
+                {
+                    found.Add((T)(object)c);
+                }
+            }
+            return found.ToArray();
         }
 
         public T AddComponent<T>() where T : Component
