@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +30,12 @@ public abstract class GameTest : IDisposable
     protected static string Run(string command)
     {
         return Commands.Run(command);
+    }
+
+    /// <summary>The live object of that name, as the host's commands find it.</summary>
+    protected static GameObject Find(string name)
+    {
+        return Engine.LiveObjects.First(o => o.name == name);
     }
 
     protected static bool Logged(string text)

@@ -13,7 +13,7 @@ public abstract class LobbyTest : GameTest
 
     protected static string Text(string _name)
     {
-        return Engine.LiveObjects.First(o => o.name == _name).GetComponent<TextMeshProUGUI>().text;
+        return Find(_name).GetComponent<TextMeshProUGUI>().text;
     }
 
     protected static void Click(string _command)

@@ -6,14 +6,9 @@ using Xunit;
 
 public class PathTests : GameTest
 {
-    private static GameObject Obj(string _name)
-    {
-        return Engine.LiveObjects.First(o => o.name == _name);
-    }
-
     private static Vector2 Pos(string _name)
     {
-        return Obj(_name).transform.position;
+        return Find(_name).transform.position;
     }
 
     private static void Near(Vector2 _expected, Vector2 _actual)
@@ -57,7 +52,7 @@ public class PathTests : GameTest
     private static List<Vector2> Reached(string _name)
     {
         List<Vector2> _reached = new List<Vector2>();
-        GameObject _go = Obj(_name);
+        GameObject _go = Find(_name);
         _go.GetComponent<PolyNavAgent>().OnDestinationReached += delegate { _reached.Add(_go.transform.position); };
         return _reached;
     }
@@ -87,7 +82,7 @@ public class PathTests : GameTest
         Run("scene TestMap");
         List<Vector2> _reached = Reached("AgentPatrol");
         int _invalid = 0;
-        Obj("AgentPatrol").GetComponent<PolyNavAgent>().OnDestinationInvalid += delegate { _invalid++; };
+        Find("AgentPatrol").GetComponent<PolyNavAgent>().OnDestinationInvalid += delegate { _invalid++; };
 
         Run("wait 9");
 
@@ -106,7 +101,7 @@ public class PathTests : GameTest
         UnityEngine.Random.InitState(7);
         Run("scene TestMap");
         List<Vector2> _reached = Reached("AgentRandomPatrol");
-        List<Vector2> _points = Obj("AgentRandomPatrol").GetComponent<PatrolRandomWaypoints>().WPoints;
+        List<Vector2> _points = Find("AgentRandomPatrol").GetComponent<PatrolRandomWaypoints>().WPoints;
 
         Run("wait 0.9");
         Near(new Vector2(0f, 4.5f), Pos("AgentRandomPatrol"));
@@ -127,7 +122,7 @@ public class PathTests : GameTest
         // From y -4 to 4 at speed 3 - y/2 takes 2 ln 5 = 3.2 s (2.3 s at a fixed 3.5).
         Assert.True(Engine.RunUntil(() => Pos("AgentSpeedOnDepth").y >= 4f, 5f));
         Assert.InRange(Time.time - _start, 3.1f, 3.4f);
-        Assert.Equal(1f, Obj("AgentSpeedOnDepth").GetComponent<PolyNavAgent>().maxSpeed, 3);
+        Assert.Equal(1f, Find("AgentSpeedOnDepth").GetComponent<PolyNavAgent>().maxSpeed, 3);
     }
 
     [Fact]
@@ -150,7 +145,7 @@ public class PathTests : GameTest
     public void TestMapPathGoesStraightWhenClearAndAroundTheBoxWhenNot()
     {
         Run("scene TestMap");
-        PolyNav2D _map = Obj("PolyNav2D").GetComponent<PolyNav2D>();
+        PolyNav2D _map = Find("PolyNav2D").GetComponent<PolyNav2D>();
         bool _atOnce;
 
         Vector2[] _clear = Path(_map, new Vector2(-6f, 0f), new Vector2(-4f, 2f), out _atOnce);
