@@ -31,7 +31,6 @@ public class LoadingProgress : MonoBehaviour
     {
         yield return new WaitForSecondsRealtime(_seconds);
 
-        coroutineEnd = null;
-        objLoading.SetActive(false);
+        EndLoadingProgress();
     }
 }
