@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using LitJson;
@@ -83,9 +84,31 @@ public class World : Singleton<World>
         if (_bLoading)
         {
             Singleton<GameManager>.Instance._PanelLoading.LoadingOn();
+            StartCoroutine(LoadSceneBehindOverlay(_scene));
+            return;
         }
 
         Engine.LoadScene(_scene);
+    }
+
+    /// <summary>
+    /// Loads once LoadingOn's fade has covered the screen and shown the panel, then shows the
+    /// load finished on the overlay.
+    /// </summary>
+    private IEnumerator LoadSceneBehindOverlay(string _scene)
+    {
+        PanelLoading _loading = Singleton<GameManager>.Instance._PanelLoading;
+        while (!_loading.loadingPanel.activeSelf)
+        {
+            yield return null;
+        }
+
+        Engine.LoadScene(_scene);
+        yield return null;
+
+        _loading.loadingBar.value = 1f;
+        _loading.textLoading.text = "Loading...100%";
+        _loading.LoadingDone();
     }
 
     public void SaveData()

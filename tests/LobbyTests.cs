@@ -242,9 +242,14 @@ public class LobbyTests : LobbyTest
         Engine.Run(0.4f);
         Assert.Equal(0f, _loading.blackdim.color.a, 3);
 
-        _loading.textLoading.text = "Loading...100%";
-        Click("PanelLoading LoadingDone");
-        Click("PanelLoading LoadingOff");
+        // A load behind the overlay ends it full; the new lobby's LoadingOff then closes it.
+        LobbyController _lobby = LobbyController.instance;
+        int _offs = Debug.History.Count(l => l == "LoadingOff");
+        Click("World LoadScene \"Lobby Main\" true");
+        Assert.True(Engine.RunUntil(() => _loading.textLoading.text == "Loading...100%", 1f));
+        Assert.NotSame(_lobby, LobbyController.instance);
+        Assert.Equal(1f, _loading.loadingBar.value);
+        Assert.True(Engine.RunUntil(() => Debug.History.Count(l => l == "LoadingOff") > _offs, 1f));
         Click("PanelLoading LoadingOn");
         Engine.Run(0.2f);
         Assert.True(_loading.loadingPanel.activeSelf);
