@@ -14,6 +14,7 @@ public static class Scenes
     {
         Engine.RegisterScene("StartScene", StartScene);
         Engine.RegisterScene("Lobby Main", LobbyMain);
+        Engine.RegisterScene("Lobby Arcade", LobbyArcade);
         Engine.RegisterScene("Result Search", ResultSearch);
         Engine.RegisterScene("Play Search", PlaySearch);
         Engine.RegisterScene("TestMap", TestMap);
@@ -126,6 +127,19 @@ public static class Scenes
         lobby.loadingProcess = Loading(root);
         lobby.objLoading = lobby.loadingProcess.objLoading;
         lobby.prefab_GiftBox = (GameObject)Resources.Load(GiftBoxPath);
+        root.SetActive(true);
+    }
+
+    // The arcade lobby's reward panels: each shows its claim button while ready and its received mark once claimed.
+    static void LobbyArcade()
+    {
+        GameObject root = Root("Lobby Arcade");
+        PanelArcadeLobby_RewardInfo_Day day = Child<PanelArcadeLobby_RewardInfo_Day>("PanelArcadeLobby_RewardInfo_Day", root);
+        day.objButtonReceive = Obj("buttonReceiveDay", day.gameObject);
+        day.objComplete = Obj("objCompleteDay", day.gameObject, false);
+        PanelArcadeLobby_RewardInfo_Season season = Child<PanelArcadeLobby_RewardInfo_Season>("PanelArcadeLobby_RewardInfo_Season", root);
+        season.objButtonReceive = Obj("buttonReceiveSeason", season.gameObject);
+        season.objComplete = Obj("objCompleteSeason", season.gameObject, false);
         root.SetActive(true);
     }
 

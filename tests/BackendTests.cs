@@ -23,20 +23,6 @@ public class BackendTests : GameTest
         return dic;
     }
 
-    // The arcade lobby's reward panel (its scene is not built here), wired before it wakes.
-    static T Panel<T>() where T : MonoBehaviour
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        T panel = go.AddComponent<T>();
-        foreach (string field in new string[] { "objButtonReceive", "objComplete" })
-        {
-            typeof(T).GetField(field).SetValue(panel, new GameObject(field));
-        }
-        go.SetActive(true);
-        return panel;
-    }
-
     static void WithSetting(string name, string value, Action body)
     {
         string old = Environment.GetEnvironmentVariable(name);
@@ -110,16 +96,22 @@ public class BackendTests : GameTest
     }
 
     [Fact]
-    public void SeasonDayAndDailyMessageRewardsAreGivenOnce()
+    public void ArcadeLobbyShowsClaimsAndSeasonDayAndDailyMessageRewardsAreGivenOnce()
     {
         StartGame();
-        Net.SendData_ArcadePlayRecord(10, W.currentPlayerInfo);
-        PanelArcadeLobby_RewardInfo_Season season = Panel<PanelArcadeLobby_RewardInfo_Season>();
-        PanelArcadeLobby_RewardInfo_Day day = Panel<PanelArcadeLobby_RewardInfo_Day>();
-        Net.SendData_Reward_Season();
-        Net.SendData_Reward_Day();
+        Run("MgrNetwork SendData_ArcadePlayRecord 10 World.currentPlayerInfo");
+        Run("MgrNetwork SendArcadeInit");
+        Run("LobbyController ClickArcadeMode");
+        Engine.Step();
+        PanelArcadeLobby_RewardInfo_Season season = PanelArcadeLobby_RewardInfo_Season.Instance;
+        PanelArcadeLobby_RewardInfo_Day day = PanelArcadeLobby_RewardInfo_Day.Instance;
+        Assert.True(season.objButtonReceive.activeInHierarchy && day.objButtonReceive.activeInHierarchy);
+        Run("MgrNetwork SendData_Reward_Day");
         Engine.Run(0.5f);
-        Assert.True(season.objComplete.activeSelf && day.objComplete.activeSelf);
+        Assert.True(day.objComplete.activeSelf && !day.objButtonReceive.activeSelf && season.objButtonReceive.activeSelf);
+        Net.SendData_Reward_Season();
+        Engine.Run(0.5f);
+        Assert.True(season.objComplete.activeSelf && !season.objButtonReceive.activeSelf);
         Assert.Equal(1, Count("gets 100 S_BULLET"));
 
         W.arcadeInfo.stateReceiveSeasonReward = 1;
