@@ -72,22 +72,17 @@ public static class Commands
             return words[0] + ": " + string.Join(", ", Components(go).Select(c => c.GetType().Name));
         }
         string[] args = words.Skip(2).ToArray();
-        if (words[1] == "SetProductItem")
+        if (words[1].Split('.').Last() == "SetProductItem")
         {
             // A product is granted only after the store and receipt verification; no command grants one.
             return "error: purchases are granted only through the store";
         }
         foreach (Component c in Components(go))
         {
-            MethodInfo method = c.GetType().GetMethods(Members).Where(m => m.Name == words[1] && Fits(m, args.Length))
-                .OrderBy(m => m.GetParameters().Length != args.Length).FirstOrDefault();
-            if (method != null)
+            string called = Call(c, words[1], args);
+            if (called != null)
             {
-                ParameterInfo[] parameters = method.GetParameters();
-                object[] values = parameters.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
-                object result = method.Invoke(c, values);
-                Engine.Step();
-                return c.GetType().Name + "." + method.Name + "(" + string.Join(", ", args) + ")" + (method.ReturnType == typeof(void) ? "" : " = " + Format(result));
+                return called;
             }
         }
         // `Type.member` picks the component of that type; a plain member is looked up on each component in turn.
@@ -108,6 +103,12 @@ public static class Commands
         }
         string last = path[path.Length - 1];
         MemberInfo member = Accessor(target.GetType(), last);
+        // A path that ends in a method calls it on the plain object reached, e.g. `currentPlayerInfo.SetPlayerUpgrade`.
+        string calledOnPath = member == null ? Call(target, last, args) : null;
+        if (calledOnPath != null)
+        {
+            return calledOnPath;
+        }
         if (args.Length > 0 && member != null)
         {
             Type type = member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType;
@@ -122,6 +123,22 @@ public static class Commands
             }
         }
         return words[0] + " " + words[1] + " = " + Format(Get(target, last));
+    }
+
+    // Calls target's public method of that name with the arguments, runs a frame and tells the result; null when it has none.
+    static string Call(object target, string name, string[] args)
+    {
+        MethodInfo method = target.GetType().GetMethods(Members).Where(m => m.Name == name && Fits(m, args.Length))
+            .OrderBy(m => m.GetParameters().Length != args.Length).FirstOrDefault();
+        if (method == null)
+        {
+            return null;
+        }
+        ParameterInfo[] parameters = method.GetParameters();
+        object[] values = parameters.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+        object result = method.Invoke(target, values);
+        Engine.Step();
+        return target.GetType().Name + "." + method.Name + "(" + string.Join(", ", args) + ")" + (method.ReturnType == typeof(void) ? "" : " = " + Format(result));
     }
 
     static bool Fits(MethodInfo method, int count)

@@ -74,6 +74,22 @@ public class SurvivorTests : GameTest
         Assert.Equal(0, _mission.missionDatas[MissionType.UpgradePlayer]);
     }
 
+    [Fact]
+    public void HostCallsUpgradeAndLevelUpOnTheSurvivorAndSavesTheirMissions()
+    {
+        StartGame();
+        PlayerInfo _player = Singleton<World>.Instance.currentPlayerInfo;
+        Assert.Equal("PlayerInfo.SetPlayerUpgrade()", Run("World currentPlayerInfo.SetPlayerUpgrade"));
+        Run("World currentPlayerInfo.AddPlayerLevel");
+        Run("World groupInfo.AddCountPlayHellMode");
+
+        Assert.Equal(1, _player.playerGrade);
+        Assert.Equal("PlayerGroupInfo.GetTotalPlayerLevel() = 1", Run("World groupInfo.GetTotalPlayerLevel"));
+        Assert.Contains("\"PlayHell\":1,\"PlayerSearch\":0,\"UpgradePlayer\":1,\"PlayerLevel\":1", PlayerPrefs.GetString("jsonString_Mission"));
+        // A path reaching the network manager grants no product either.
+        Assert.StartsWith("error", Run("PlayNANOO mgrNetwork.SetProductItem vaccine_10_tier1"));
+    }
+
     [Theory]
     [InlineData(1, 1, 0, 100.0)]
     [InlineData(24, 24, 0, 405.9)]
