@@ -11,8 +11,7 @@ internal static class AStar {
 	/// </summary>
 	public static IEnumerator CalculatePath(PolyNav2D.PathNode startNode, PolyNav2D.PathNode endNode, List<PolyNav2D.PathNode> allNodes, System.Action<Vector2[]> callback) {
 		var sw = new Stopwatch();
-		// The stopwatch is never reset, so once 30 ms have passed in total, the search yields
-		// after every expanded node.
+		// The stopwatch restarts after each yield, so the search runs up to 30 ms a frame.
 		sw.Start();
 			
 		var openList = new Heap<PolyNav2D.PathNode>(allNodes.Count);
@@ -54,6 +53,7 @@ internal static class AStar {
 				
 			if (sw.ElapsedMilliseconds > 30) {
 				yield return null;
+				sw.Restart();
 			}
 		}
   

@@ -175,6 +175,34 @@ public class PathTests : GameTest
     }
 
     [Fact]
+    public void ALongSearchGoesOnForUpTo30MillisecondsEveryFrame()
+    {
+        // A 300 x 300 grid linked to its four neighbours takes far longer than 30 ms to search.
+        const int Side = 300;
+        List<PolyNav2D.PathNode> _nodes = new List<PolyNav2D.PathNode>();
+        for (int i = 0; i < Side * Side; i++)
+        {
+            PolyNav2D.PathNode _node = new PolyNav2D.PathNode(new Vector2(i % Side, i / Side));
+            if (i % Side > 0)
+            {
+                _node.links.Add(i - 1);
+                _nodes[i - 1].links.Add(i);
+            }
+            if (i >= Side)
+            {
+                _node.links.Add(i - Side);
+                _nodes[i - Side].links.Add(i);
+            }
+            _nodes.Add(_node);
+        }
+        Vector2[] _path = null;
+        new GameObject("map").AddComponent<PolyNav2D>().StartCoroutine(AStar.CalculatePath(_nodes[0], _nodes[_nodes.Count - 1], _nodes, p => _path = p));
+
+        Assert.True(Engine.RunUntil(() => _path != null, 10f));
+        Assert.Equal(2 * Side - 1, _path.Length);
+    }
+
+    [Fact]
     public void NoPathToAGoalInsideABoxOrWalledOff()
     {
         PolyNav2D _map = Map(Box(-3f, -3f, 3f, -2f), Box(-3f, 2f, 3f, 3f), Box(-3f, -3f, -2f, 3f), Box(2f, -3f, 3f, 3f));
