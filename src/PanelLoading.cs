@@ -20,17 +20,20 @@ public class PanelLoading : MonoBehaviour
 
     private string loadingText;
     private bool isAnim = false;
+    // A LoadingOff that comes while LoadingOn's fade is running; it runs once that fade ends.
+    private bool isOffQueued = false;
     private void Awake()
     {
     }
     public void LoadingOn()
     {
-        // isAnim drops any on or off request that comes in while a fade is still running.
+        // isAnim drops an on request that comes in while a fade is still running.
         if(isAnim)
         {
             return;
         }
         isAnim = true;
+        isOffQueued = false;
 
         LoadingImageChange();
 
@@ -42,6 +45,10 @@ public class PanelLoading : MonoBehaviour
             textLoading.DOFade(1f, 0.15f);
             blackdim.DOFade(0f, 0.3f);
             isAnim = false;
+            if (isOffQueued)
+            {
+                LoadingOff();
+            }
         });
     }
 
@@ -60,6 +67,7 @@ public class PanelLoading : MonoBehaviour
     public void LoadingOff()
     {
         Debug.Log("LoadingOff");
+        isOffQueued = isAnim;
         if (isAnim)
         {
             return;

@@ -228,7 +228,7 @@ public class LobbyTests : LobbyTest
     }
 
     [Fact]
-    public void LoadingOverlayDropsRequestsWhileFadingAndResetsItsText()
+    public void LoadingOverlayTurnedOffWhileFadingInClosesAfterTheFadeAndResetsItsText()
     {
         StartGame();
         PanelLoading _loading = Singleton<GameManager>.Instance._PanelLoading;
@@ -239,7 +239,8 @@ public class LobbyTests : LobbyTest
         Assert.True(_loading.loadingPanel.activeSelf);
         string _index = _loading.loadingImage.sprite.name.Substring("_LoadingImage/loading".Length);
         Assert.Equal(I2.Loc.ScriptLocalization.Get("Loading_" + _index), _loading.textInfo.text);
-        Engine.Run(0.4f);
+        Engine.Run(0.6f);
+        Assert.False(_loading.loadingPanel.activeSelf);
         Assert.Equal(0f, _loading.blackdim.color.a, 3);
 
         // A load behind the overlay ends it full; the new lobby's LoadingOff then closes it.
