@@ -511,6 +511,7 @@ public class LobbyController : MonoBehaviour
             action(false);
         else
             action(true);
+        www.Dispose();
     }
 
     /// <summary>

@@ -472,6 +472,7 @@ public class PanelSearchFail : MonoBehaviour
         {
             action(true);
         }
+        www.Dispose();
     }
 
     IEnumerator ConnectNetworkMessageCo()

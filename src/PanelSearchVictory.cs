@@ -597,9 +597,9 @@ public class PanelSearchVictory : MonoBehaviour
 		int indexNum = listSeletedItem.Count;
 
 
-		// The upper bound is excluded here, unlike the sticky rolls, which add 1. The list entry
+		// count_max + 1 makes the roll include count_max, as in the sticky rolls. The list entry
 		// itself is modified, so two boxes that draw the same item share one instance.
-		_data.count = UnityEngine.Random.Range(_data.count_min, _data.count_max);
+		_data.count = UnityEngine.Random.Range(_data.count_min, _data.count_max+1);
 
 
 		if(_data.item_id==102)
@@ -1299,6 +1299,7 @@ public class PanelSearchVictory : MonoBehaviour
 		{
 			action(true);
 		}
+		www.Dispose();
 	}
 
 	private IEnumerator ConnectNetworkMessageCo()
