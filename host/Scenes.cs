@@ -179,7 +179,7 @@ public static class Scenes
         panel.objButtonHome.transform.localScale = Vector3.zero;
         panel.rewardObjects = Obj("RewardObjects", go, false);
         panel.ctrSuffleBox = panel.rewardObjects.AddComponent<CtrSuffleBox>();
-        panel.ctrSuffleBox.itemBox = new SuffleItemBox[7];
+        panel.ctrSuffleBox.itemBox = new SuffleItemBox[Constants.COUNT_MAP_REWARDITEM];
         for (int i = 0; i < panel.ctrSuffleBox.itemBox.Length; i++)
         {
             SuffleItemBox box = Child<SuffleItemBox>("Box" + i, panel.rewardObjects);

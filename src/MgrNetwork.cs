@@ -55,7 +55,7 @@ public class MgrNetwork : Singleton<MgrNetwork>
 		else
 			strPlatform = "AOS";
 
-		versionCode = 69;
+		versionCode = Constants.BUILD_NUMBER;
 
 		GameObject playNanooObj = (GameObject)MonoBehaviour.Instantiate(Resources.Load("PlayNANOO"));
 		playNanooObj.name = "PlayNANOO";

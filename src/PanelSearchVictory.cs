@@ -236,7 +236,7 @@ public class PanelSearchVictory : MonoBehaviour
 		// exist in this map's table, or FindMapRewardItemDataById returns null.
 		if(Singleton<MgrTutorial>.Instance.indexTutorial==5)
 		{
-			for(int i=0; i<7; i++)
+			for(int i=0; i<Constants.COUNT_MAP_REWARDITEM; i++)
 			{
 				MapRewardItemData _data = FindMapRewardItemDataById(103);
 
@@ -253,7 +253,7 @@ public class PanelSearchVictory : MonoBehaviour
 		}
 		else if(Singleton<MgrTutorial>.Instance.indexTutorial==10)
 		{
-			for(int i=0; i<7; i++)
+			for(int i=0; i<Constants.COUNT_MAP_REWARDITEM; i++)
 			{
 				MapRewardItemData _data = FindMapRewardItemDataById(102);
 
@@ -267,7 +267,7 @@ public class PanelSearchVictory : MonoBehaviour
 		}
 		else if(Singleton<MgrTutorial>.Instance.indexTutorial==15)
 		{
-			for(int i=0; i<7; i++)
+			for(int i=0; i<Constants.COUNT_MAP_REWARDITEM; i++)
 			{
 				MapRewardItemData _data = FindMapRewardItemDataById(103);
 
@@ -282,7 +282,7 @@ public class PanelSearchVictory : MonoBehaviour
 
 		else if(Singleton<MgrTutorial>.Instance.indexTutorial==20)
 		{
-			for(int i=0; i<7; i++)
+			for(int i=0; i<Constants.COUNT_MAP_REWARDITEM; i++)
 			{
 				MapRewardItemData _data = FindMapRewardItemDataById(104);
 
@@ -674,7 +674,7 @@ public class PanelSearchVictory : MonoBehaviour
 
 
 		// Stops at seven, the number of boxes itemBox is indexed up to.
-		if(listSeletedItem.Count<7)
+		if(listSeletedItem.Count<Constants.COUNT_MAP_REWARDITEM)
 		{
 			SetItemLoop();
 		}

@@ -47,9 +47,9 @@ public class PlayerGroupInfo
         }
 
         // Capped at 1000 however many upgraded characters the squad has.
-        if (addRate_Part >= 1000)
+        if (addRate_Part >= Constants.MAX_ADD_PARTS_RATE)
         {
-            addRate_Part = 1000;
+            addRate_Part = Constants.MAX_ADD_PARTS_RATE;
         }
 
         return addRate_Part;

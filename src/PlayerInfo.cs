@@ -140,7 +140,7 @@ public class PlayerInfo
 
     public int GetPlayerMaxLevel()
     {
-        int _maxLv = 500;
+        int _maxLv = Constants.INIT_PLAYERLEVEL;
 
         if (playerGrade == 1)
         {
