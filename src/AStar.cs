@@ -83,8 +83,7 @@ internal static class AStar {
 		nodePath.Add(startNode.pos);
 		nodePath.Reverse();
 
-		var waypoints = nodePath.ToArray();
-		return waypoints;
+		return nodePath.ToArray();
 	}  
 
 	/// <summary>

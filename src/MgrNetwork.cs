@@ -673,9 +673,8 @@ public class MgrNetwork : Singleton<MgrNetwork>
 	// url: /v1/arcade/record
 	private IEnumerator GameAPIPost_ArcadePlayRecord(int _score, int _playerID, int _playerGrade, int _weaponType)
 	{
-		int score = _score;
 		int timestamp = (int)System.DateTime.UtcNow.Subtract(new DateTime(1970,1,1)).TotalSeconds;
-		String message = String.Format("{0}{1}{2}{3}", API_SERVICE_KEY, UUID, score, timestamp);
+		String message = String.Format("{0}{1}{2}{3}", API_SERVICE_KEY, UUID, _score, timestamp);
 		String hash = CreateToken(message, API_SECRET_KEY);
 		Debug.Log(message);
 
@@ -687,7 +686,7 @@ public class MgrNetwork : Singleton<MgrNetwork>
 		form.AddField("character", _playerID.ToString());
 		form.AddField("grade", _playerGrade.ToString());
 		form.AddField("weapon", _weaponType.ToString());
-		form.AddField("score", score);
+		form.AddField("score", _score);
 		form.AddField("timestamp", timestamp);
 		form.AddField("hash", hash);
 
@@ -997,8 +996,7 @@ public class MgrNetwork : Singleton<MgrNetwork>
 
 	public void SendReward_DailyMsg()
 	{
-		bool _bInviteMsg_Daily = PlayerPrefs2.GetBool("bInviteMsg_Daily");
-		if(_bInviteMsg_Daily == true)
+		if(PlayerPrefs2.GetBool("bInviteMsg_Daily"))
 			return;
 
 		PlayerPrefs2.SetBool("bInviteMsg_Daily", true);

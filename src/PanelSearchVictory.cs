@@ -109,23 +109,18 @@ public class PanelSearchVictory : MonoBehaviour
 
 		if(Singleton<MgrTutorial>.Instance.indexTutorial>=21)
 		{
-			long vLong = 0;
 			// The "empty" default marks a gift timer that was never stored. Otherwise the string
 			// is a DateTime.ToBinary value written by StartTimeGift.
 			string startString = PlayerPrefs.GetString("startTime_gift", "empty");
 
 			if (startString != "empty")
 			{
-				vLong = Convert.ToInt64(startString);
-
-				startTime_gift = DateTime.FromBinary(vLong);
+				startTime_gift = DateTime.FromBinary(Convert.ToInt64(startString));
 				TimeSpan span = startTime_gift.Subtract(DateTime.Now);
-
-				double m = span.TotalSeconds;
 
 				// A zero or negative span means the stored deadline has passed, so the gift panel
 				// is offered and a new seven-minute deadline is written.
-				if (m <= 0)
+				if (span.TotalSeconds <= 0)
 				{
 					isRewardInfoGift = true;
 

@@ -41,7 +41,7 @@ public class PatrolWaypoints : MonoBehaviour {
 	void MoveNext(){
 		// Repeat wraps the index. With 3 points it runs 0,1,2,0. With no points, the index would
 		// be out of range.
-		currentIndex = (int)Mathf.Repeat((float) currentIndex + 1, (float) WPoints.Count);
+		currentIndex = (int)Mathf.Repeat(currentIndex + 1, WPoints.Count);
 		agent.SetDestination(WPoints[currentIndex]);
 	}
 

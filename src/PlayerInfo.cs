@@ -252,18 +252,14 @@ public class PlayerInfo
     {
         // Ten per level, times 1.1 for each whole 25 levels. Example: level 50 gives 500 * 1.21 =
         // 605.
-        int _exp = (int)((10f * _level) * Mathf.Pow(1.1f, (int)(_level / 25)));
-        
-        return _exp;
+        return (int)((10f * _level) * Mathf.Pow(1.1f, _level / 25));
     }
 
     public int GetNeedWeaponLevepUpExp(int _level)
     {
         // The power term is truncated to int, so it stays 1 and adds nothing until 1.01^level
         // reaches 2, near level 70.
-        int _exp = 10 * (_level + (int)Mathf.Pow(1.01f, (float)(_level)) - 1);
-
-        return _exp;
+        return 10 * (_level + (int)Mathf.Pow(1.01f, _level) - 1);
     }
 
     public void SetRandomValue()
@@ -482,7 +478,7 @@ public class PlayerInfo
         // appending.
         listSkills.Clear();
 
-        bool _upgrade = playerGrade == 0 ? false : true;
+        bool _upgrade = playerGrade != 0;
 
         //Skill       
         int _max = Google2u.char_skill.Instance.Rows.Count;
@@ -513,9 +509,7 @@ public class PlayerInfo
 
     public string GetPlayerDamageString()
     {
-        double _damage = GetPlayerDamage();
-
-        return CheckString(_damage);
+        return CheckString(GetPlayerDamage());
     }
 
     private string CheckString(double _num)

@@ -58,7 +58,7 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            return Instantiate(original, (Vector3?)position);
+            return Instantiate(original, position);
         }
 
         // Every prefab is a Resources template, so a copy is made by its builder.
