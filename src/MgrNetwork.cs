@@ -519,8 +519,8 @@ public class MgrNetwork : Singleton<MgrNetwork>
 				}
 			}
 
-			int idDynamite = listID[UnityEngine.Random.Range(0, listID.Count)];
-			Singleton<World>.Instance.AddNewPlayer(idDynamite, grade, 0);
+			int idPlayer = listID[UnityEngine.Random.Range(0, listID.Count)];
+			Singleton<World>.Instance.AddNewPlayer(idPlayer, grade, 0);
 			Singleton<GameManager>.Instance.MiddleToast(I2.Loc.ScriptLocalization.Get("새로운 생존자를 획득했습니다."), false);
 		}
 		else if(_item_code == "SURVIVOR_RANDOM_S")
@@ -539,8 +539,8 @@ public class MgrNetwork : Singleton<MgrNetwork>
 				}
 			}
 
-			int idDynamite = listID[UnityEngine.Random.Range(0, listID.Count)];
-			Singleton<World>.Instance.AddNewPlayer(idDynamite, grade, 0);
+			int idPlayer = listID[UnityEngine.Random.Range(0, listID.Count)];
+			Singleton<World>.Instance.AddNewPlayer(idPlayer, grade, 0);
 			Singleton<GameManager>.Instance.MiddleToast(I2.Loc.ScriptLocalization.Get("새로운 생존자를 획득했습니다."), false);
 		}
 		else if(_item_code == "SURVIVOR_RANDOM_A")
@@ -559,8 +559,8 @@ public class MgrNetwork : Singleton<MgrNetwork>
 				}
 			}
 
-			int idDynamite = listID[UnityEngine.Random.Range(0, listID.Count)];
-			Singleton<World>.Instance.AddNewPlayer(idDynamite, grade, 0);
+			int idPlayer = listID[UnityEngine.Random.Range(0, listID.Count)];
+			Singleton<World>.Instance.AddNewPlayer(idPlayer, grade, 0);
 			Singleton<GameManager>.Instance.MiddleToast(I2.Loc.ScriptLocalization.Get("새로운 생존자를 획득했습니다."), false);
 		}
 		else if(_item_code == "SURVIVOR_RANDOM_B")
@@ -579,8 +579,8 @@ public class MgrNetwork : Singleton<MgrNetwork>
 				}
 			}
 
-			int idDynamite = listID[UnityEngine.Random.Range(0, listID.Count)];
-			Singleton<World>.Instance.AddNewPlayer(idDynamite, grade, 0);
+			int idPlayer = listID[UnityEngine.Random.Range(0, listID.Count)];
+			Singleton<World>.Instance.AddNewPlayer(idPlayer, grade, 0);
 			Singleton<GameManager>.Instance.MiddleToast(I2.Loc.ScriptLocalization.Get("새로운 생존자를 획득했습니다."), false);
 		}
 		else if(_item_code == "SURVIVOR_RANDOM_C")
@@ -599,8 +599,8 @@ public class MgrNetwork : Singleton<MgrNetwork>
 				}
 			}
 
-			int idDynamite = listID[UnityEngine.Random.Range(0, listID.Count)];
-			Singleton<World>.Instance.AddNewPlayer(idDynamite, grade, 0);
+			int idPlayer = listID[UnityEngine.Random.Range(0, listID.Count)];
+			Singleton<World>.Instance.AddNewPlayer(idPlayer, grade, 0);
 			Singleton<GameManager>.Instance.MiddleToast(I2.Loc.ScriptLocalization.Get("새로운 생존자를 획득했습니다."), false);
 		}												
 		else if(_item_code == "NORMAL_SPIN")

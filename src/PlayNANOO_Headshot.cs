@@ -89,56 +89,56 @@ public class PlayNANOO_Headshot : MonoBehaviour
     {
         // Maps the I2 Localization language name to a locale code; any name not listed falls back
         // to ko_KR.
-        string _local_code = LocalizationManager.CurrentLanguage;
+        string _language = LocalizationManager.CurrentLanguage;
 
         string _language_code = "ko_KR";
 
-        if (_local_code == "Korean")
+        if (_language == "Korean")
         {
             _language_code = "ko_KR";
         }
         else
-        if (_local_code == "English")
+        if (_language == "English")
         {
             _language_code = "en_US";
         }
         else
-        if (_local_code == "Chinese")
+        if (_language == "Chinese")
         {
             _language_code = "zh_CN";
         }
         else
-        if (_local_code == "Taiwan")
+        if (_language == "Taiwan")
         {
             _language_code = "zh_TW";
         }
         else
-        if (_local_code == "Japanese")
+        if (_language == "Japanese")
         {
             _language_code = "ja_JP";
         }
         else
-        if (_local_code == "Spanish")
+        if (_language == "Spanish")
         {
             _language_code = "es-ES";
         }
         else
-        if (_local_code == "Portuguese")
+        if (_language == "Portuguese")
         {
             _language_code = "pt-PT";
         }
         else
-        if (_local_code == "German")
+        if (_language == "German")
         {
             _language_code = "de-DE";
         }
         else
-        if (_local_code == "French")
+        if (_language == "French")
         {
             _language_code = "fr-FR";
         }
         else
-        if (_local_code == "Russian")
+        if (_language == "Russian")
         {
             _language_code = "ru-RU";
         }
@@ -368,20 +368,20 @@ public class PlayNANOO_Headshot : MonoBehaviour
 				mgrNetwork.listGiftItem.Clear();
 
 				ArrayList jsonArray = (ArrayList)dic["item"];
-				foreach (Dictionary<string, object> itemObj1 in jsonArray) {
+				foreach (Dictionary<string, object> itemObj in jsonArray) {
 
 					GiftBoxData giftBoxData = new GiftBoxData ();
-					giftBoxData.uid = (string)itemObj1 ["uid"];
-					giftBoxData.item_code = (string)itemObj1 ["item_code"];
+					giftBoxData.uid = (string)itemObj ["uid"];
+					giftBoxData.item_code = (string)itemObj ["item_code"];
 					// Both casts unbox int directly, so item_count and expire_sec must arrive as
 					// int.
-					giftBoxData.item_count = (int)itemObj1 ["item_count"];
-					giftBoxData.expire_sec = (int)itemObj1 ["expire_sec"];
+					giftBoxData.item_count = (int)itemObj ["item_count"];
+					giftBoxData.expire_sec = (int)itemObj ["expire_sec"];
 
 					// The Dictionary indexer throws KeyNotFoundException if "message" is absent;
 					// the key must be present, though its value may be null.
-					if (itemObj1 ["message"] != null) {
-						giftBoxData.message = (string)itemObj1 ["message"];
+					if (itemObj ["message"] != null) {
+						giftBoxData.message = (string)itemObj ["message"];
 					}
                     else
                     {
@@ -390,12 +390,12 @@ public class PlayNANOO_Headshot : MonoBehaviour
 
 					mgrNetwork.listGiftItem.Add (giftBoxData);
 
-					Debug.Log (string.Format ("item_uid=>{0}", itemObj1 ["uid"].ToString ()));
-					Debug.Log (string.Format ("item_code=>{0}", itemObj1 ["item_code"].ToString ()));
-					Debug.Log (string.Format ("item_count=>{0}", itemObj1 ["item_count"].ToString ()));
-					Debug.Log (string.Format ("expire_sec=>{0}", itemObj1 ["expire_sec"].ToString ()));
-					if(itemObj1["message"] != null){
-						Debug.Log (string.Format ("message=>{0}", itemObj1 ["message"].ToString ()));
+					Debug.Log (string.Format ("item_uid=>{0}", itemObj ["uid"].ToString ()));
+					Debug.Log (string.Format ("item_code=>{0}", itemObj ["item_code"].ToString ()));
+					Debug.Log (string.Format ("item_count=>{0}", itemObj ["item_count"].ToString ()));
+					Debug.Log (string.Format ("expire_sec=>{0}", itemObj ["expire_sec"].ToString ()));
+					if(itemObj["message"] != null){
+						Debug.Log (string.Format ("message=>{0}", itemObj ["message"].ToString ()));
 					}
 
 				}
