@@ -25,7 +25,7 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
-    // src passes only false for b and never says what it does, so it changes nothing here.
+    // Callers pass only false for b and never say what it does, so it changes nothing here.
     public void MiddleToast(string _text, bool b = true)
     {
         _PanelTextAlram.ShowText(_PanelTextAlram.textMiddle, _text);

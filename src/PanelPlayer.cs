@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Empty on purpose: src only declares a field of this type (LobbyController.ctrPlayer) and never sets or reads it.
+// Empty on purpose: the game only declares a field of this type (LobbyController.ctrPlayer) and never sets or reads it.
 public class PanelPlayer : MonoBehaviour
 {
 }

@@ -32,7 +32,7 @@ public class BackendTests : GameTest
     }
 
     [Fact]
-    public void J12_SignInKeepsUuidAndTellsBackendAndAds()
+    public void SignInKeepsUuidAndTellsBackendAndAds()
     {
         StartGame();
         string uuid = Net.UUID;
@@ -73,7 +73,7 @@ public class BackendTests : GameTest
     }
 
     [Fact]
-    public void J13_ServiceAndArcadeInfoStoredAndPlayCountRaised()
+    public void ServiceAndArcadeInfoStoredAndPlayCountRaised()
     {
         StartGame();
         ServiceInfoData info = Net.serviceInfo;
@@ -130,7 +130,7 @@ public class BackendTests : GameTest
     }
 
     [Fact]
-    public void J14_SentGiftsListedInPopupAndClaimed()
+    public void SentGiftsListedInPopupAndClaimed()
     {
         StartGame();
         Net.StartSendPack01();
@@ -244,7 +244,7 @@ public class BackendTests : GameTest
     }
 
     [Fact]
-    public void J15_NewsListFilledAndPanelOpenedOrLobbyReshownOnError()
+    public void NewsListFilledAndPanelOpenedOrLobbyReshownOnError()
     {
         StartGame();
         LobbyController lobby = LobbyController.instance;
@@ -287,7 +287,7 @@ public class BackendTests : GameTest
     }
 
     [Fact]
-    public void J16_CouponGrantsOnceAndWarnsOtherwiseEndingOverlayEitherWay()
+    public void CouponGrantsOnceAndWarnsOtherwiseEndingOverlayEitherWay()
     {
         StartGame();
         GameObject overlay = LobbyController.instance.objLoading;
@@ -310,7 +310,7 @@ public class BackendTests : GameTest
     }
 
     [Fact]
-    public void J18_CloudLoadFailsUntilSavedThenRestoresAllOnAFreshDataFolder()
+    public void CloudLoadFailsUntilSavedThenRestoresAllOnAFreshDataFolder()
     {
         WithSetting("NANOO_STORAGE_PATH", Path.Combine(Path.GetTempPath(), "nanoo-test-" + Guid.NewGuid().ToString("N")), () =>
         {
@@ -352,7 +352,7 @@ public class BackendTests : GameTest
     }
 
     [Fact]
-    public void J19_PlayNanooPagesReachTheStandIn()
+    public void PlayNanooPagesReachTheStandIn()
     {
         StartGame();
         Run("PlayNANOO OpenForum");
