@@ -22,16 +22,16 @@ public class Constants
     public static Color32 COLOR_MASTER = new Color32(0xAA, 0x31, 0xCE, 0xFF);		//Master 컬러 (AA31CE)
     public static Color32 COLOR_LEGEND = new Color32(0xFF, 0x60, 0x00, 0xFF);		//Legend 컬러 (FF6000)
     /// <summary>
-    /// Entries run in grade order and repeat the five named colours above, so index this array with
-    /// the INDEX_ constants (Rookie 0 to Legend 4); change a colour in both places.
+    /// Entries run in grade order and copy the five named colours above, so index this array with
+    /// the INDEX_ constants (Rookie 0 to Legend 4).
     /// </summary>
     public static Color32[] COLOR_GRADE = new Color32[]
     {
-        new Color32(0xCC, 0xCC, 0xCC, 0xFF),
-        new Color32(0x4F, 0xF0, 0x35, 0xFF),
-        new Color32(0x00, 0xC0, 0xFF, 0xFF),
-        new Color32(0xAA, 0x31, 0xCE, 0xFF),
-        new Color32(0xFF, 0x60, 0x00, 0xFF)
+        COLOR_ROOKIE,
+        COLOR_VETERAN,
+        COLOR_HERO,
+        COLOR_MASTER,
+        COLOR_LEGEND
     };
 
     public const string SCENE_START = "StartScene";
